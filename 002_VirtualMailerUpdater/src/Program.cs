@@ -130,7 +130,8 @@ namespace VirtualMailer.Updater
                     // If the app has not shut down after 30 seconds, continue anyway.
                     // Windows Installer may report that files are in use. The log will
                     // make that obvious.
-                    parentProcess.WaitForExit(30_000);
+                    // Polled: under Mono, WaitForExit returns at once for a process this one did not start.
+                    SpinWait.SpinUntil(() => parentProcess.HasExited, 30_000);
                 }
             }
             catch (ArgumentException)

@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Builds everything and runs all tests under Mono and Xvfb; prints "N passed, N failed, N skipped".
+set -u
+cd "$(dirname "$0")/.."
+dotnet build VirtualMailer.slnx -c Release -nologo -v q || exit 1
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+export PATH="$PWD/stubs/msiexec:$PATH"
+rc=0
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/VirtualMailer.Tests/bin/Release/net48/VirtualMailer.Tests.dll \
+  -noshadow -xml tests/results.xml || rc=$?
+sh build/xunit-summary.sh tests/results.xml
+exit $rc
