@@ -38,7 +38,7 @@ namespace VirtualMailer.Helpers
                 // This folder and file name must match the path built in PerformSQLiteMigration. A
                 // missing file is handled here, before Database.Exists, so the new database is
                 // stamped with the current schema and no migration is offered.
-                if (DbFactory.IsSQLite && !File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware\\VirtualMailer", "ZenvaNoMailer.db")))
+                if (DbFactory.IsSQLite && !File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware", "VirtualMailer", "ZenvaNoMailer.db")))
                 {
                     using (var ctx = new ZenvaNoMailerEntities())
                     {
@@ -167,7 +167,7 @@ namespace VirtualMailer.Helpers
             {
                 Logging.LogEntry($"Starting SQLite Migration from schema {fromSchemaVer} to {toSchemaVer}.", true);
 
-                string appFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"ZenvaNoSoftware\VirtualMailer");
+                string appFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware", "VirtualMailer");
                 string originalDbPath = Path.Combine(appFolder, "ZenvaNoMailer.db");
 
                 if (!File.Exists(originalDbPath))

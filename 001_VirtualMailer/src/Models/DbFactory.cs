@@ -71,7 +71,7 @@ namespace VirtualMailer.Models {
                     Logging.LogEntry("Using Agency Custom Database: " + dbFilePath, true);
                 } else {
                     string dbFileName = "ZenvaNoMailer.db";
-                    string folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), @"ZenvaNoSoftware\VirtualMailer");
+                    string folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware", "VirtualMailer");
                     // The folder must exist before SQLite can create the file; CreateDirectory
                     // also builds any missing parent folders.
                     if (!Directory.Exists(folder)) {
