@@ -54,9 +54,9 @@ namespace VirtualMailer
             TopLevel = false;
             Text = "";
             InitializeComponent();
-            TelerikThemeHelper.ApplyStandardFontRecursive(panelTopSub, applyTransparentBackground: false);
-            TelerikThemeHelper.ApplyStandardFontRecursive(panelLicense, applyTransparentBackground: true);
-            TelerikThemeHelper.ApplyStandardFontRecursive(pageGeneral, applyTransparentBackground: true);
+            TelerikThemeHelper.ApplyStandardFontRecursive(panelTopSub);
+            TelerikThemeHelper.ApplyStandardFontRecursive(panelLicense);
+            TelerikThemeHelper.ApplyStandardFontRecursive(pageGeneral);
 
             ((RadPageViewStripElement)pageView.GetChildAt(0)).StripButtons = StripViewButtons.All;
             // Collapses the first child of the strip element, so pages are switched through the
@@ -404,7 +404,7 @@ namespace VirtualMailer
 
         private void btnShowAbout_Click(object sender, EventArgs e)
         {
-            using (var splash = new frmSplash(showWhatsNewButton: true))
+            using (var splash = new frmSplash(isAbout: true))
             {
                 splash.StartPosition = FormStartPosition.CenterParent;
                 splash.ShowDialog(this);

@@ -535,7 +535,7 @@ namespace VirtualMailer
             smtpServer.Timeout = mailAccount.ConnectionTimeout * 1000;
             smtpServer.AuthPopBeforeSmtp = mailAccount.POPLoginBeforeSend;
 
-            if (mailAccount.SendMethod == (int)SMTPType.SendGrid)
+            if (mailAccount.SendMethod == (int)SMTPType.SendGrid_SMTP)
             {
                 // SendGrid ignores the stored server, port and user name. Only SMTPAuthPassword is
                 // used, decrypted, as the key.
@@ -553,7 +553,7 @@ namespace VirtualMailer
                 smtpServer.AuthOptions = AuthenticationOptions.ApopIsDigest;
             }
 
-            if (mailAccount.SendMethod == (int)SMTPType.SendGrid)
+            if (mailAccount.SendMethod == (int)SMTPType.SendGrid_SMTP)
             {
                 smtpServer.SslProtocol = SecurityProtocol.Tls12 | SecurityProtocol.Tls13;
                 smtpServer.SslMode = MailBee.Security.SslStartupMode.UseStartTls;
@@ -603,8 +603,8 @@ namespace VirtualMailer
             switch (mailAccount.SendMethod)
             {
                 case (int)SMTPType.SMTP:
-                case (int)SMTPType.MailGun:
-                case (int)SMTPType.SendGrid:
+                case (int)SMTPType.DirectSend_MX:
+                case (int)SMTPType.SendGrid_SMTP:
                     return TestSmtp(mailAccount, sendToEmail, testResults, frmSendAccountTest);
 
                 case (int)SMTPType.Outlook_Interop:
@@ -612,9 +612,6 @@ namespace VirtualMailer
 
                 case (int)SMTPType.Pickup_Directory:
                     return TestPickup(mailAccount, sendToEmail, testResults, false);
-
-                case (int)SMTPType.IIS5_Pickup_Directory:
-                    return TestPickup(mailAccount, sendToEmail, testResults, true);
             }
 
             return testResults;
@@ -655,9 +652,9 @@ namespace VirtualMailer
                 smtp.Subject = Constants.TestMessageSubject + " for Account: " + mailAccount.AccountName;
                 smtp.BodyHtmlText = Constants.TestMessageContent + " " + mailAccount.AccountName;
 
-                if (mailAccount.SendMethod == (int)SMTPType.MailGun)
+                if (mailAccount.SendMethod == (int)SMTPType.DirectSend_MX)
                 {
-                    // MailGun adds no relay server and skips POP-before-SMTP. Delivery relies on
+                    // Direct send adds no relay server and skips POP-before-SMTP. Delivery relies on
                     // the DNS servers detected here.
                     smtp.DnsServers.Autodetect();
                 }

@@ -10,6 +10,7 @@ using System.Configuration;
 using MailBee;
 using VirtualMailer.Licensing;
 using VirtualMailer.Helpers;
+using VirtualMailer.Classes;
 
 namespace VirtualMailer
 {

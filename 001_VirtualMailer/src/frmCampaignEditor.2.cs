@@ -5,9 +5,7 @@ using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Windows.Forms;
 using VirtualMailer.Helpers;
-using VirtualMailer.Enums;
 using MailBee.Mime;
-using VirtualMailer.Validators;
 using Telerik.WinControls.UI;
 using System.IO;
 using Telerik.WinControls.Data;
@@ -19,8 +17,6 @@ using Telerik.WinControls.Enumerations;
 using VirtualMailer.Models;
 using System.Web;
 using System.Data.Entity.Infrastructure;
-using VirtualMailer.Models.CampaignPacket;
-using VirtualMailer.DTO;
 using VirtualMailer.Licensing;
 
 
@@ -326,7 +322,7 @@ namespace VirtualMailer
       MailAccount account = GetMailAccountById(accountId);
 
       // If SendGrid, lock "From Address"
-      if (account != null && account.SendMethod == (byte)SendMethodEnum.SendGrid)
+      if (account != null && account.SendMethod == (byte)SMTPType.SendGrid_SMTP)
       {
         btnEmailFrom.Enabled = false;
 

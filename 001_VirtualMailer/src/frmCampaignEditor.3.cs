@@ -18,7 +18,6 @@ using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 
 using VirtualMailer.Licensing;
-using VirtualMailer.Controllers;
 
 namespace VirtualMailer
 {

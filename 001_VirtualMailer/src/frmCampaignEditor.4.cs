@@ -14,17 +14,10 @@ using VirtualMailer.FormsCampaignEditor;
 using Telerik.WinControls.UI;
 using Telerik.WinControls;
 using Microsoft.VisualBasic;
-using VirtualMailer.Services.Email;
-using VirtualMailer.Services.Export;
-using VirtualMailer.Services.Import;
-using VirtualMailer.Services.Validation;
-using VirtualMailer.Services.Campaign;
 using VirtualMailer.Models;
-using VirtualMailer.Services.Scheduling;
 using VirtualMailer.Classes;
 using Telerik.WinControls.Enumerations;
 using GenericParsing;
-using VirtualMailer.Data;
 using VirtualMailer.Services;
 using VirtualMailer.Helpers; 
 
@@ -475,8 +468,8 @@ namespace VirtualMailer
 
                 this.dataLayer.SaveChanges();
 
-                if (this.TemplateSaved != null)
-                    this.TemplateSaved();
+                if (TemplateSaved != null)
+                    TemplateSaved();
 
                 MessageBoxHelper.Show(
                     "Template saved successfully!",
@@ -540,7 +533,7 @@ namespace VirtualMailer
             this.ReplaceCampaignImagesFromTemplate(templateID);
 
             this.editCampaign.MessageHTML = template.ContentHTML;
-            this.editCampaign.MessageFormat = Classes.CampaignMessageFormat.Html;
+            this.editCampaign.MessageFormat = (byte)MessageFormatEnum.HTML;
             this.dataLayer.SaveChanges();
         }
 

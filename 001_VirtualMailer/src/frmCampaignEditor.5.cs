@@ -8,12 +8,8 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using VirtualMailer.Classes;
 using VirtualMailer.Helpers;
-using VirtualMailer.Helpers.AntiSpamEngine;
 using VirtualMailer.Services;
-using VirtualMailer.Services.LinkTracking;
-using VMFileExplorer.Helpers;
 using System.Windows;
-using API = VirtualMailer.API;
 
 namespace VirtualMailer
 {

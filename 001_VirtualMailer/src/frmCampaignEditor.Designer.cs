@@ -349,11 +349,11 @@ namespace VirtualMailer
 			if (editorHost != null)
 			{
 				AttachMailAccountRefreshOnClose(editorHost, mailAccountId, previousSelectedMailAccountId, existingMailAccounts.Count);
-				VirtualMailer.Helpers.MenuActions.LoadMailAccountEditor(mailAccountId, enableTaglineEditing: true);
+				VirtualMailer.Helpers.MenuActions.LoadMailAccountEditor(mailAccountId, displayModal: true);
 			}
 			else
 			{
-				VirtualMailer.Helpers.MenuActions.LoadMailAccountEditor(mailAccountId, enableTaglineEditing: true);
+				VirtualMailer.Helpers.MenuActions.LoadMailAccountEditor(mailAccountId, displayModal: true);
 				RefreshMailAccountsAfterEditorClose(mailAccountId, previousSelectedMailAccountId, existingMailAccounts.Count);
 			}
 		}

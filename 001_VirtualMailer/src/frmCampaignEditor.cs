@@ -230,7 +230,7 @@ namespace VirtualMailer
                 this.CampaignID = editCampaign.ID;
                 // Runs only after the save, so the grid item is built from the persisted campaign
                 // with its assigned ID.
-                Program.MainCampaignAccounts.PopulateCampaignGridItem(editCampaign);
+                Program.MainCampaignAccounts.PopulateCampaignGridItem(editCampaign, false);
                 if (this.InitialTemplateID > 0)
                 {
                     // Runs only for new campaigns, and only after CampaignID has been set.

@@ -333,7 +333,7 @@ namespace VirtualMailer
             {
                 // Columns are built once. Each field name must match a MailingListRow property for
                 // binding.
-                var gridHelper = new TelerikGridHelper(grdMailingLists, false, true, false, postSetupRowHeight: 34);
+                var gridHelper = new TelerikGridHelper(grdMailingLists, false, true, false, 34);
                 gridHelper.GenerateGridviewTextColumn("Name", 200, "Name", false);
                 gridHelper.GenerateGridviewTextColumn("Suppressed", 90, "Suppressed", false);
                 gridHelper.GenerateGridViewCheckBoxColumn("Unsub", 65, "Unsub", false);

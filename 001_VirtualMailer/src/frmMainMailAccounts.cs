@@ -40,7 +40,7 @@ namespace VirtualMailer
         {
             InitializeComponent();
             // Apply standard fonts to all controls after InitializeComponent
-            VirtualMailer.Helpers.TelerikThemeHelper.ApplyStandardFontRecursive(this.panelTopSub, isMainForm: false);
+            VirtualMailer.Helpers.TelerikThemeHelper.ApplyStandardFontRecursive(this.panelTopSub, false);
         }
 
         #endregion
@@ -60,7 +60,7 @@ namespace VirtualMailer
             gv.GenerateGridviewTextColumn("Server", 200, "", false);
             gv.GenerateGridviewTextColumn("Login Name", 160, "", false);
             gv.GenerateGridviewTextColumn("Port", 60, "", false);
-            gv.GenerateGridviewDateColumn("Created", 120, "", false, bold: false);
+            gv.GenerateGridviewDateColumn("Created", 120, "", false, false);
             this.rgvMailAccounts.AutoSizeRows = false;
             this.rgvMailAccounts.TableElement.RowHeight = 34;
 

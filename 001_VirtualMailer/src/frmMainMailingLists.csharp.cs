@@ -65,7 +65,7 @@ public class frmMainMailingLists : RadForm
 	private void frmMainMailingLists_Load(object sender, EventArgs e)
 	{
 		MailListGrid.Dock = DockStyle.Fill;
-		TelerikGridHelper telerikGridHelper = new TelerikGridHelper(MailListGrid);
+		TelerikGridHelper telerikGridHelper = new TelerikGridHelper(MailListGrid, true, true, false);
 		// Column order must match the argument order of Rows.Add in PopulateMailListGridItem. Rows
 		// are matched by the "ID" column's value, which has width 0.
 		telerikGridHelper.GenerateGridviewTextColumn("ID", 0);

@@ -181,7 +181,7 @@ namespace VirtualMailer
                 {
                     existingForm.WindowState = FormWindowState.Normal;
                     // The time part is dropped so both ends are whole days.
-                    existingForm.SetDateRange(dtFrom.Value.Date, dtTo.Value.Date, triggerSearch: true);
+                    existingForm.SetDateRange(dtFrom.Value.Date, dtTo.Value.Date, refresh: true);
                     existingForm.Activate();
                     return;
                 }

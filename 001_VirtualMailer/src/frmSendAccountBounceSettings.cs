@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using VirtualMailer.Data.Models;
+using Telerik.WinControls;
 using VirtualMailer.Helpers;
 
 namespace VirtualMailer
@@ -52,8 +52,8 @@ namespace VirtualMailer
             parentForm = (frmSendAccountEditor)Owner;
 
             cboBounceProtocol.Items.Clear();
-            cboBounceProtocol.Items.Add(new RadListDataItem("IMAP (Recommended)", (int)BounceProtocolType.Imap));
-            cboBounceProtocol.Items.Add(new RadListDataItem("POP3", (int)BounceProtocolType.Pop3));
+            cboBounceProtocol.Items.Add(new RadListDataItem("IMAP (Recommended)", (int)BounceMailboxProtocol.Imap));
+            cboBounceProtocol.Items.Add(new RadListDataItem("POP3", (int)BounceMailboxProtocol.Pop3));
 
             PopulateForm();
             // Text handlers are attached only after PopulateForm, so loading the saved port does
@@ -103,7 +103,7 @@ namespace VirtualMailer
                 // With no selected item, the account is saved as IMAP.
                 int selectedProtocolValue = cboBounceProtocol.SelectedItem != null && cboBounceProtocol.SelectedItem.Value != null
                     ? (int)cboBounceProtocol.SelectedItem.Value
-                    : (int)BounceProtocolType.Imap;
+                    : (int)BounceMailboxProtocol.Imap;
                 parentForm.EditAccount.BounceProtocol = selectedProtocolValue;
                 parentForm.EditAccount.BounceServer = txtBounceServer.Text.Trim();
                 // Port text that does not parse falls back to the protocol default, e.g. empty
@@ -190,7 +190,7 @@ namespace VirtualMailer
 
             int selectedProtocolValue = cboBounceProtocol.SelectedItem != null && cboBounceProtocol.SelectedItem.Value != null
                 ? (int)cboBounceProtocol.SelectedItem.Value
-                : (int)BounceProtocolType.Imap;
+                : (int)BounceMailboxProtocol.Imap;
             txtBouncePort.Text = GetDefaultBouncePort(selectedProtocolValue).ToString();
             IsValidToSave(sender, EventArgs.Empty);
         }
@@ -226,7 +226,7 @@ namespace VirtualMailer
         private static int GetDefaultBouncePort(int protocolValue)
         {
             // Any value other than POP3 gets the IMAP default of 993. POP3 gets 995.
-            return protocolValue == (int)BounceProtocolType.Pop3 ? 995 : 993;
+            return protocolValue == (int)BounceMailboxProtocol.Pop3 ? 995 : 993;
         }
 
         private static int ParseOrDefault(string value, int fallbackValue)

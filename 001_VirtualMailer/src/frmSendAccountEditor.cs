@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using Telerik.WinControls.UI;
+using Telerik.WinControls;
 using VirtualMailer.Classes;
 using VirtualMailer.Helpers;
 
@@ -364,11 +365,11 @@ namespace VirtualMailer
                 // Route the save event to the Main Form
                 if (isNewAccount)
                 {
-                    Program.MainMailAccounts.PopulateMailAccountGridItem(updatedAccount, recentlyLoaded: false, newAccount: true);
+                    Program.MainMailAccounts.PopulateMailAccountGridItem(updatedAccount, updateRowOnly: false);
                 }
                 else
                 {
-                    Program.MainMailAccounts.PopulateMailAccountGridItem(updatedAccount, recentlyLoaded: true, newAccount: true);
+                    Program.MainMailAccounts.PopulateMailAccountGridItem(updatedAccount, updateRowOnly: true);
                 }
             }
 
@@ -578,7 +579,7 @@ namespace VirtualMailer
             if (Common.cPref.TestEmailName == null) Common.cPref.TestEmailName = "";
 
             // edit test email address and name
-            EmailProperties sendEmail = Helpers.MenuActions.LoadEmailPropertiesEditor(new EmailProperties(Common.cPref.TestEmailAddress, Common.cPref.TestEmailName), this, "Test Email", showShowSendSpecific: true);
+            EmailProperties sendEmail = Helpers.MenuActions.LoadEmailPropertiesEditor(new EmailProperties(Common.cPref.TestEmailAddress, Common.cPref.TestEmailName), this, "Test Email", showTestMessage: true);
 
             // return if OK button wasn't clicked
             if (!sendEmail.EditorOKButtonClicked) return;

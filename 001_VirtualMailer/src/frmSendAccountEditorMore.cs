@@ -73,9 +73,9 @@ namespace VirtualMailer
 
             // FTP Protocol Options
             cboFTPProtocol.Items.Clear();
-            cboFTPProtocol.Items.Add(new RadListDataItem("FTPS (Recommended)", (int)FTPProtocolType.FTPS));
-            cboFTPProtocol.Items.Add(new RadListDataItem("SFTP (SSH)", (int)FTPProtocolType.SFTP));
-            cboFTPProtocol.Items.Add(new RadListDataItem("FTP (Legacy / Insecure)", (int)FTPProtocolType.FTP));
+            cboFTPProtocol.Items.Add(new RadListDataItem("FTPS (Recommended)", (int)TrackingTransferProtocol.Ftps));
+            cboFTPProtocol.Items.Add(new RadListDataItem("SFTP (SSH)", (int)TrackingTransferProtocol.Sftp));
+            cboFTPProtocol.Items.Add(new RadListDataItem("FTP (Legacy / Insecure)", (int)TrackingTransferProtocol.Ftp));
             // The item values are the enum cast to int, so the selected value must also be cast to
             // int to match.
             cboFTPProtocol.SelectedValue = (int)parentForm.EditAccount.TransferProtocol;
@@ -277,7 +277,7 @@ namespace VirtualMailer
                 return;
 
             int protocol = cboFTPProtocol.SelectedItem?.Value != null ? (int)cboFTPProtocol.SelectedItem.Value : 2; // Default to FTPS
-            if (protocol == (int)FTPProtocolType.SFTP)
+            if (protocol == (int)TrackingTransferProtocol.Sftp)
             {
                 txtFTPPort.Text = "22";
             }

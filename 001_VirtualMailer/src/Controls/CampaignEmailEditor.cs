@@ -678,7 +678,7 @@ namespace VirtualMailer.Controls
                 _pendingSourceTheme = themeName;
 
             // For TinyMCE, we want to use the native theme names where possible
-            string tinyTheme = AppTheme.CurrentTheme == AppTheme.Theme.Dark ? "dark" : "light";
+            string tinyTheme = AppTheme.CurrentTheme == ThemeType.Dark ? "dark" : "light";
 
             // The theme name overrides AppTheme's default, and "Dark" is tested first.
             // "FluentDark" gives dark, and a name containing both words also gives dark.

@@ -8,6 +8,7 @@ using VirtualMailer.Helpers;
 using VirtualMailer.Models;
 using VirtualMailer.Services;
 using Telerik.WinControls.UI;
+using Telerik.WinControls;
 using System.Data.Entity.Infrastructure;
 
 namespace VirtualMailer.FormsCampaignHistory

@@ -72,7 +72,7 @@ namespace VirtualMailer.FormsMailList
         {
             // The helper is applied first, and the settings after it override the editing and
             // new-row options it was given.
-            new TelerikGridHelper(gridContacts, allowEditing: true, allowAddNewRow: true, useDateEditor: false, rowHeight: 34);
+            new TelerikGridHelper(gridContacts, true, true, true, 34);
             gridContacts.MultiSelect = true;
             gridContacts.EnableFiltering = true;
             gridContacts.ShowFilteringRow = true;

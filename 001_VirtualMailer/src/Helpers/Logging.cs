@@ -69,8 +69,9 @@ namespace VirtualMailer.Helpers
             }
         }
 
-        public static bool LogEntry(string logEntry, bool addDate=true)
+        public static bool LogEntry(string logEntry, bool addDate=true, bool consoleOut=false)
         {
+            if (consoleOut) Console.WriteLine(logEntry);
             if (LogFileError) return false;
             string logname = LogFileName;
             if (logname == null) return false;
