@@ -314,6 +314,55 @@ namespace VirtualMailer
         }
 
         #endregion
+
+        /// <summary>
+        /// Binds bs to a fresh List&lt;MemberGridRow&gt; of this list's members, ordered by email:
+        /// each member's state in this list, whether its address is suppressed, and the messages
+        /// sent to the contact by any list ("Never" when none).
+        /// </summary>
+        private void PopulateMembers()
+        {
+            int listID = EditList.ID;
+            using (ZenvaNoMailerEntities db = new ZenvaNoMailerEntities())
+            {
+                HashSet<string> suppressedEmails = SuppressionLookupService.GetSuppressedNormalizedEmails(db);
+                List<MemberGridQueryRow> queryRows = db.MailingListMembers
+                    .Where(m => m.MailingListID == listID)
+                    .Select(m => new MemberGridQueryRow
+                    {
+                        memID = m.ID,
+                        ID = m.MailingListAddressID,
+                        Email = m.MailingListAddress.EmailAddress,
+                        DisplayName = m.MailingListAddress.EmailDisplayName,
+                        First = m.MailingListAddress.First,
+                        Last = m.MailingListAddress.Last,
+                        Disabled = m.Disabled,
+                        Unsubscribe = m.Unsubscribe,
+                        Created = m.Created,
+                        LastEmailedDate = m.MailingListAddress.SentMessages.Max(sm => sm.Created),
+                        MessagesSent = m.MailingListAddress.SentMessages.Count()
+                    })
+                    .OrderBy(r => r.Email)
+                    .ToList();
+
+                bs.DataSource = queryRows.Select(r => new MemberGridRow
+                {
+                    memID = r.memID,
+                    ID = r.ID,
+                    Email = r.Email,
+                    Suppressed = SuppressionLookupService.IsEmailSuppressed(r.Email, suppressedEmails) ? "Yes" : "",
+                    DisplayName = r.DisplayName,
+                    First = r.First,
+                    Last = r.Last,
+                    Disabled = r.Disabled,
+                    Unsubscribe = r.Unsubscribe,
+                    LastEmailed = r.LastEmailedDate.HasValue ? r.LastEmailedDate.Value.ToString("MM/dd/yyyy") : "Never",
+                    MessagesSent = r.MessagesSent,
+                    Created = r.Created
+                }).ToList();
+            }
+        }
+
         private void PopulateForm()
         {
             this.Text = "Mail List Editor - " + EditList.Name;

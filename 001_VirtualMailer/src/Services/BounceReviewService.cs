@@ -372,6 +372,95 @@ namespace VirtualMailer.Services
         }
 
         /// <summary>
+        /// Bounce events dated (EventDate, else ProcessedDate) from DateFrom through the whole of
+        /// DateTo, newest first, each tied to the sent message, campaign and mail account that
+        /// still exist. The filter's flags, recipient text and MaxRows (when above 0) then narrow
+        /// the rows in memory.
+        /// </summary>
+        internal List<BounceReviewRow> GetBounceReviewRows(BounceReviewFilter filter)
+        {
+            DateTime dateFrom = filter.DateFrom.Date;
+            DateTime dateToExclusive = filter.DateTo.Date.AddDays(1);
+
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                List<BounceBaseRecord> baseRows =
+                    (from be in db.BounceEvents
+                     where (be.EventDate ?? be.ProcessedDate) >= dateFrom && (be.EventDate ?? be.ProcessedDate) < dateToExclusive
+                     join sm in db.SentMessages on be.SentMessageID equals (int?)sm.ID into sentMessages
+                     from sm in sentMessages.DefaultIfEmpty()
+                     join cp in db.CampaignPasses on sm.CampaignPassID equals cp.ID into passes
+                     from cp in passes.DefaultIfEmpty()
+                     join c in db.Campaigns on cp.CampaignID equals c.ID into campaigns
+                     from c in campaigns.DefaultIfEmpty()
+                     join ma in db.MailAccounts on be.MailAccountID equals (int?)ma.ID into accounts
+                     from ma in accounts.DefaultIfEmpty()
+                     orderby (be.EventDate ?? be.ProcessedDate) descending, be.ID descending
+                     select new BounceBaseRecord
+                     {
+                         BounceEventID = be.ID,
+                         MailAccountID = be.MailAccountID,
+                         MailAccountName = ma.AccountName,
+                         CampaignID = (int?)c.ID,
+                         CampaignName = c.Name,
+                         CampaignPassID = (int?)cp.ID,
+                         SentMessageID = (int?)sm.ID,
+                         SentMessageEmail = sm.Email,
+                         SentMessageMailingListAddressID = sm.MailingListAddressID,
+                         OriginalMailingListAddressID = be.OriginalMailingListAddressID,
+                         RecipientEmail = be.RecipientEmail,
+                         NormalizedRecipientEmail = be.NormalizedRecipientEmail,
+                         EventDate = be.EventDate,
+                         ProcessedDate = be.ProcessedDate,
+                         CommonType = be.CommonType,
+                         DetailedType = be.DetailedType,
+                         Description = be.Description,
+                         DiagnosticCode = be.DiagnosticCode,
+                         DiagnosticCodeType = be.DiagnosticCodeType,
+                         Action = be.Action,
+                         TrackingID = be.TrackingID,
+                         IsSuppressionEvent = be.IsSuppressionEvent,
+                         RemoteMessageId = be.RemoteMessageId,
+                         RemoteMailboxUid = be.RemoteMailboxUid,
+                         RawBounceMime = be.RawBounceMime
+                     }).ToList();
+
+                List<ContactLookupRecord> contacts = db.MailingListAddresses
+                    .Select(a => new ContactLookupRecord
+                    {
+                        ID = a.ID,
+                        FullName = a.FullName,
+                        First = a.First,
+                        Last = a.Last,
+                        EmailAddress = a.EmailAddress,
+                        EmailDisplayName = a.EmailDisplayName
+                    })
+                    .ToList();
+                var contactsById = contacts.ToDictionary(a => a.ID);
+                var contactsByEmail = contacts
+                    .GroupBy(a => SuppressionLookupService.NormalizeEmail(a.EmailAddress), StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(g => g.Key, g => g.ToList(), StringComparer.OrdinalIgnoreCase);
+                HashSet<string> suppressedEmails = SuppressionLookupService.GetSuppressedNormalizedEmails(db);
+
+                IEnumerable<BounceReviewRow> rows = baseRows.Select(b => BuildRow(b, contactsById, contactsByEmail, suppressedEmails));
+                if (filter.SuppressedOnly)
+                    rows = rows.Where(r => r.IsCurrentlySuppressed);
+                if (filter.UnresolvedOnly)
+                    rows = rows.Where(r => r.IsUnresolved);
+                if (filter.SentMessageIdentifiedOnly)
+                    rows = rows.Where(r => r.SentMessageIdentified);
+                if (filter.MissingSentMessageOnly)
+                    rows = rows.Where(r => !r.SentMessageIdentified);
+                if (!string.IsNullOrWhiteSpace(filter.RecipientContains))
+                    rows = rows.Where(r => r.RecipientEmail.IndexOf(filter.RecipientContains.Trim(), StringComparison.OrdinalIgnoreCase) >= 0);
+                if (filter.MaxRows > 0)
+                    rows = rows.Take(filter.MaxRows);
+
+                return rows.ToList();
+            }
+        }
+
+        /// <summary>
         /// Data for one stored bounce event. Any string may be null; BuildRow replaces nulls with
         /// empty strings.
         /// </summary>
