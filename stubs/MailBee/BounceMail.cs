@@ -201,6 +201,6 @@ namespace MailBee.BounceMail
         }
 
         private static string Unfold(string value) =>
-            value == null ? null : Regex.Replace(value, @"\s*\r?\n\s*", " ").Trim();
+            value == null ? null : Regex.Replace(value, @"\s+", " ").Trim();
     }
 }
