@@ -22,13 +22,9 @@ namespace Telerik.WinControls.UI
         }
 
         public string Text { get; set; } = "";
-        /// <summary>The item's value; without one, its text.</summary>
-        public object Value
-        {
-            get => value ?? Text;
-            set => this.value = value;
-        }
-        private object value;
+        public object Value { get; set; }
+        /// <summary>The data-source object the item was built from, or null.</summary>
+        public object DataBoundItem { get; set; }
 
         /// <summary>The list that holds the item, or null.</summary>
         internal RadListDataItemCollection Owner { get; set; }
@@ -44,6 +40,9 @@ namespace Telerik.WinControls.UI
                 Owner?.OnItemSelected(this);
             }
         }
+
+        /// <summary>Sets the flag without telling the list (the list itself moved its selection).</summary>
+        internal void SetSelectedQuietly(bool value) => selected = value;
 
         public override string ToString() => Text;
     }

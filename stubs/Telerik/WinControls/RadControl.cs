@@ -33,6 +33,34 @@ namespace Telerik.WinControls
         public RootRadElement RootElement => ElementTree.RootElement;
         public string ThemeName { get; set; }
 
+        /// <summary>The element that holds the control's text (its main element), if any.</summary>
+        internal RadElement TextElement { get; set; }
+
+        public override string Text
+        {
+            get => TextElement != null ? TextElement.Text : base.Text;
+            set
+            {
+                if (TextElement != null) TextElement.Text = value;
+                base.Text = value;
+            }
+        }
+
+        /// <summary>With AutoSize on, the control takes its preferred size whenever its text or font changes.</summary>
+        public override bool AutoSize
+        {
+            get => base.AutoSize;
+            set { base.AutoSize = value; FitToPreferredSize(); }
+        }
+
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); FitToPreferredSize(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); FitToPreferredSize(); }
+
+        private void FitToPreferredSize()
+        {
+            if (AutoSize && TextElement != null) Size = GetPreferredSize(Size.Empty);
+        }
+
         public RadElement GetChildAt(int index) => RootElement.GetChildAt(index);
 
         public virtual void BeginInit() { }
