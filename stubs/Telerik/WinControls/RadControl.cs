@@ -169,6 +169,11 @@ namespace Telerik.WinControls
         internal static void Paint(Graphics g, RadElement element, Rectangle r, bool enabled)
         {
             if (element.Visibility != ElementVisibility.Visible || r.Width <= 0 || r.Height <= 0) return;
+            if (element is RadProgressBarElement progress)
+            {
+                progress.Paint(g, r, progress.Font, progress.ForeColor);
+                return;
+            }
             FillPrimitive fill = null;
             BorderPrimitive border = null;
             TextPrimitive text = null;
@@ -189,6 +194,12 @@ namespace Telerik.WinControls
                 back = fill.BackColor;
             if (back.A > 0)
                 using (var brush = new SolidBrush(back)) g.FillRectangle(brush, r);
+            if (element is RadPanoramaElement panorama && panorama.BackgroundImage != null)
+            {
+                if (panorama.BackgroundImageLayout == ImageLayout.Tile)
+                    using (var brush = new TextureBrush(panorama.BackgroundImage)) g.FillRectangle(brush, r);
+                else g.DrawImage(panorama.BackgroundImage, r);
+            }
 
             var inner = Deflate(r, element.Padding);
             if (border != null && border.Visibility == ElementVisibility.Visible) inner = Deflate(inner, new Padding(1));
@@ -203,7 +214,7 @@ namespace Telerik.WinControls
             }
             else if (light != null && light.DrawText) s = light.Text;
             if (!enabled) fore = SystemColors.GrayText;
-            DrawImageAndText(g, inner, light?.Image, light?.ImageAlignment ?? ContentAlignment.MiddleCenter,
+            DrawImageAndText(g, inner, light?.Image, light?.ImageLayout ?? ImageLayout.None, light?.ImageAlignment ?? ContentAlignment.MiddleCenter,
                 light?.TextImageRelation ?? TextImageRelation.Overlay, s, font, fore,
                 light?.TextAlignment ?? ContentAlignment.MiddleLeft, light?.TextWrap ?? false);
 
@@ -247,27 +258,34 @@ namespace Telerik.WinControls
             using (var brush = new SolidBrush(color)) g.FillRectangle(brush, x, y, w, h);
         }
 
-        internal static void DrawImageAndText(Graphics g, Rectangle r, Image image, ContentAlignment imageAlign, TextImageRelation relation,
-            string text, Font font, Color fore, ContentAlignment textAlign, bool wrap)
+        /// <summary>
+        /// Draws the image and the text in r. Image above text keeps a line at the bottom for the text; image before
+        /// text keeps the image's width at the left. The image shrinks to fit (keeping its shape) with ImageLayout
+        /// Zoom or when it is larger than its area.
+        /// </summary>
+        internal static void DrawImageAndText(Graphics g, Rectangle r, Image image, ImageLayout layout, ContentAlignment imageAlign,
+            TextImageRelation relation, string text, Font font, Color fore, ContentAlignment textAlign, bool wrap)
         {
             if (image != null)
             {
                 var size = image.Size;
                 Rectangle imageArea = r;
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(text) && font != null)
                 {
                     if (relation == TextImageRelation.ImageAboveText)
-                    {
-                        imageArea = new Rectangle(r.X, r.Y, r.Width, Math.Min(r.Height, size.Height));
-                        r = new Rectangle(r.X, imageArea.Bottom, r.Width, Math.Max(0, r.Height - imageArea.Height));
-                    }
+                        imageArea.Height = Math.Max(0, r.Height - font.Height - 4);
                     else if (relation == TextImageRelation.ImageBeforeText)
                     {
-                        imageArea = new Rectangle(r.X, r.Y, Math.Min(r.Width, size.Width + 4), r.Height);
+                        imageArea.Width = Math.Min(r.Width, size.Width + 4);
                         r = new Rectangle(imageArea.Right, r.Y, Math.Max(0, r.Width - imageArea.Width), r.Height);
                     }
                 }
-                g.DrawImage(image, Align(imageArea, size, imageAlign));
+                if (layout == ImageLayout.Zoom || size.Width > imageArea.Width || size.Height > imageArea.Height)
+                {
+                    float scale = Math.Min(imageArea.Width / (float)size.Width, imageArea.Height / (float)size.Height);
+                    size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
+                }
+                if (size.Width > 0 && size.Height > 0) g.DrawImage(image, Align(imageArea, size, imageAlign));
             }
             if (string.IsNullOrEmpty(text) || font == null) return;
             var html = HtmlText.Parse(text, font, fore);
