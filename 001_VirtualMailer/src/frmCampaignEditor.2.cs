@@ -8,7 +8,6 @@ using VirtualMailer.Helpers;
 using MailBee.Mime;
 using Telerik.WinControls.UI;
 using System.IO;
-using Telerik.WinControls.Data;
 using Telerik.WinControls;
 using Newtonsoft.Json;
 using VirtualMailer.Services;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Layouts;
 using Telerik.WinControls.Enumerations;
 using VirtualMailer.Controls;
 using VirtualMailer.Helpers;

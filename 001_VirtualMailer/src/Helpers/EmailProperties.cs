@@ -1,6 +1,5 @@
 using MailBee.AddressCheck;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.UI.I18N;
 using System;
 using System.Collections.Generic;
 using System.Linq;
