@@ -23,9 +23,7 @@ namespace Telerik.WinControls.UI
             Element = Parts.Compose(element, true);
             RootElement.Children.Add(element);
             SetStyle(ControlStyles.Selectable, false);
-            hosted.Dock = DockStyle.Fill;
             Controls.Add(hosted);
-            SyncPadding();
             hosted.TextChanged += (s, e) => OnTextChanged(e);
             hosted.KeyDown += (s, e) => OnKeyDown(e);
             hosted.KeyPress += (s, e) => OnKeyPress(e);
@@ -67,17 +65,25 @@ namespace Telerik.WinControls.UI
                 if (property == VisualElement.ForeColorProperty) Hosted.ForeColor = Element.ForeColor;
                 if (property == VisualElement.FontProperty) Hosted.Font = Element.Font;
             }
-            if (property == RadElement.PaddingProperty || property == RadElement.VisibilityProperty || property == LightVisualElement.DrawBorderProperty)
-                SyncPadding();
+            if (property == RadElement.PaddingProperty || property == RadElement.VisibilityProperty) PerformLayout();
             base.OnElementChanged(element, property);
         }
 
-        /// <summary>The editor sits inside the frame (1 px when the border shows) and the element's padding.</summary>
-        private void SyncPadding()
+        /// <summary>The space around the editor: the frame (1 px when the border shows) and the element's padding.</summary>
+        internal Padding Frame
         {
-            int frame = Element.Children[1].Visibility == ElementVisibility.Visible ? 1 : 0;
-            var p = Element.Padding;
-            Padding = new Padding(p.Left + frame, p.Top + frame, p.Right + frame, p.Bottom + frame);
+            get
+            {
+                int frame = Element.Children[1].Visibility == ElementVisibility.Visible ? 1 : 0;
+                var p = Element.Padding;
+                return new Padding(p.Left + frame, p.Top + frame, p.Right + frame, p.Bottom + frame);
+            }
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            Hosted.Bounds = ElementPainter.Deflate(ClientRectangle, Frame);
         }
     }
 
@@ -117,12 +123,12 @@ namespace Telerik.WinControls.UI
 
         private void AdjustHeight()
         {
-            if (AutoSize && !Multiline) Height = Box.PreferredHeight + Padding.Vertical;
+            if (AutoSize && !Multiline) Height = Box.PreferredHeight + Frame.Vertical;
         }
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            if (AutoSize && Box != null && !Multiline) height = Box.PreferredHeight + Padding.Vertical;
+            if (AutoSize && Box != null && !Multiline) height = Box.PreferredHeight + Frame.Vertical;
             base.SetBoundsCore(x, y, width, height, specified);
         }
     }
