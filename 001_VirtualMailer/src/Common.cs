@@ -51,7 +51,7 @@ namespace VirtualMailer
         internal static bool IsDevelopmentEnvironment => Debugger.IsAttached;
 
         /// <summary>
-        /// A size in the largest unit that keeps it at 1024 or less, in parentheses with at most
+        /// A size in the largest unit that keeps it below 1024, in parentheses with at most
         /// one decimal: 1536 gives "(1.5 KB)", 0 gives "(0 B)".
         /// </summary>
         internal static string BytesToString(long byteCount)
