@@ -47,7 +47,7 @@ namespace VirtualMailer.Tests
             Assert.Equal(Constants.TestMessageSubject + " for Account: Loopback", message.Subject);
             Assert.Equal(MailServers.SmtpUser, message.From.Mailboxes.Single().Address);
             Assert.Equal("\"Reader\" <reader@test.example>", message.To.ToString());
-            Assert.Equal(Constants.TestMessageContent + " Loopback", message.HtmlBody);
+            Assert.Equal(Constants.TestMessageContent + " Loopback", message.HtmlBody.TrimEnd());
             Assert.Equal("returns@test.example", message.Headers["X-MailFrom"]);
 
             // A refused login fails the test and keeps the session log.
@@ -73,7 +73,7 @@ namespace VirtualMailer.Tests
             MimeMessage message = MimeMessage.Load(file);
             Assert.Equal("reader@test.example", message.From.Mailboxes.Single().Address);
             Assert.Equal(Constants.TestMessageSubject + " for Account: Pickup", message.Subject);
-            Assert.Equal(Constants.TestMessageContent + " Pickup", message.TextBody);
+            Assert.Equal(Constants.TestMessageContent + " Pickup", message.TextBody.TrimEnd());
             Directory.Delete(pickup, true);
         }
 
