@@ -61,7 +61,7 @@ namespace VirtualMailer.Tests
         private static Process Run(string file, string arguments) =>
             Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false });
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -70,7 +70,7 @@ namespace VirtualMailer.Tests
             return port;
         }
 
-        private static void WaitForPort(int port)
+        internal static void WaitForPort(int port)
         {
             for (int i = 0; ; i++)
             {
