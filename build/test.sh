@@ -5,8 +5,11 @@ cd "$(dirname "$0")/.."
 dotnet build VirtualMailer.slnx -c Release -nologo -v q || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 export PATH="$PWD/stubs/msiexec:$PATH"
+# LocalApplicationData (database, master key, logs) for the tests: a new folder, never the user's own.
+export XDG_DATA_HOME="$(mktemp -d)"
 rc=0
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/VirtualMailer.Tests/bin/Release/net48/VirtualMailer.Tests.dll \
   -noshadow -xml tests/results.xml || rc=$?
+rm -rf "$XDG_DATA_HOME"
 sh build/xunit-summary.sh tests/results.xml
 exit $rc
