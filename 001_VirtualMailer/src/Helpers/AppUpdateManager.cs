@@ -213,7 +213,7 @@ namespace VirtualMailer.Helpers
         private static string GetUpdatesDirectory()
         {
             string localAppDataDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            return Path.Combine(localAppDataDir, @"MisaTro\VirtualMailer", "Updates");
+            return Path.Combine(localAppDataDir, "MisaTro", "VirtualMailer", "Updates");
         }
 
         private static void DeleteOldPackages(string updatesDirectory)

@@ -36,7 +36,7 @@ namespace VirtualMailer.Helpers
                 try
                 {
                     // Creates the folder the first time it is read.
-                    string logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware\\VirtualMailer", "Logs");
+                    string logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware", "VirtualMailer", "Logs");
                     if (!Directory.Exists(logPath)) Directory.CreateDirectory(logPath);
                     return logPath;
                 }
