@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Windows.Forms;
 using VirtualMailer.Helpers;
 using Xunit;
@@ -25,13 +24,6 @@ namespace VirtualMailer.Tests
         public DataLayerTests()
         {
             if (File.Exists(Database)) File.Move(Database, Database + ".aside");
-            // Lists and accounts hash themselves with the master key as they load; the program provisions it first.
-            if (!KeyStore.KeyExists())
-            {
-                Directory.CreateDirectory(Folder);
-                using (Aes aes = Aes.Create())
-                    KeyStore.SaveKeys(aes.Key, aes.IV);
-            }
             // CheckAndMigrate asks Yes/No before it migrates and then reports in a box: every modal box is answered Yes.
             boxAnswerer = new System.Threading.Timer(_ =>
             {
