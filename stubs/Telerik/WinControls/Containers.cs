@@ -313,9 +313,9 @@ namespace Telerik.WinControls.UI
 
         public RadPageView()
         {
+            Pages = new RadPageViewPageCollection(this);
             strip.Visibility = ElementVisibility.Hidden;
             RootElement.Children.Add(strip);
-            Pages = new RadPageViewPageCollection(this);
         }
 
         public RadPageViewPageCollection Pages { get; }

@@ -164,6 +164,13 @@ namespace Telerik.WinControls.UI
         public event EventHandler ValueChanged;
 
         public DateTime Value { get => Picker.Value; set => Picker.Value = value; }
+
+        /// <summary>The date as shown; a text that is no date (the designer's control name) changes nothing.</summary>
+        public override string Text
+        {
+            get => Picker.Text;
+            set { if (DateTime.TryParse(value, out var date)) Value = date; }
+        }
         public DateTimePickerFormat Format { get => Picker.Format; set => Picker.Format = value; }
         public RadDateTimePickerElement DateTimePickerElement => (RadDateTimePickerElement)Element;
 
@@ -187,6 +194,13 @@ namespace Telerik.WinControls.UI
 
         /// <summary>The time shown, on the date it was set with.</summary>
         public DateTime? Value { get => picker.Value; set => picker.Value = value ?? DateTime.Now; }
+
+        /// <summary>The time as shown; a text that is no time (the designer's control name) changes nothing.</summary>
+        public override string Text
+        {
+            get => picker.Text;
+            set { if (DateTime.TryParse(value, out var time)) Value = time; }
+        }
 
         protected override Size DefaultSize => new Size(100, 24);
     }

@@ -289,7 +289,7 @@ namespace Telerik.WinControls
             }
             if (string.IsNullOrEmpty(text) || font == null) return;
             var html = HtmlText.Parse(text, font, fore);
-            var flags = TextFormatFlags.NoPrefix | TextFlags(textAlign);
+            var flags = TextFormatFlags.HidePrefix | TextFlags(textAlign);
             if (wrap || html.Text.Contains("\n")) flags |= TextFormatFlags.WordBreak;
             else flags |= TextFormatFlags.SingleLine;
             TextRenderer.DrawText(g, html.Text, html.Font, r, html.Color, flags);

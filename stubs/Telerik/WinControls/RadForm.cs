@@ -75,6 +75,7 @@ namespace Telerik.WinControls
         {
             var form = (MessageForm)Instance;
             form.Prepare(text, caption, buttons, icon);
+            form.StartPosition = parent == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent;
             return parent == null ? form.ShowDialog() : form.ShowDialog(parent);
         }
 
@@ -91,7 +92,6 @@ namespace Telerik.WinControls
             {
                 FormBorderStyle = FormBorderStyle.FixedDialog;
                 MinimizeBox = MaximizeBox = ShowInTaskbar = false;
-                StartPosition = FormStartPosition.CenterParent;
                 AutoSize = true;
                 AutoSizeMode = AutoSizeMode.GrowAndShrink;
                 var body = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill, WrapContents = false };
