@@ -428,7 +428,10 @@ namespace Telerik.WinControls.UI
             {
                 this.grid = grid;
                 AllowUserToAddRows = false;
+                MultiSelect = false;
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+                // A cell shows one line of text, as the grid's cells do.
+                DefaultCellStyle.WrapMode = DataGridViewTriState.False;
                 CellFormatting += (s, e) => grid.OnViewCellFormatting(e);
                 CellPainting += (s, e) => grid.OnViewCellPainting(e);
                 CellDoubleClick += (s, e) => grid.OnViewCellDoubleClick(e);
@@ -441,6 +444,21 @@ namespace Telerik.WinControls.UI
             {
                 grid.OnViewMouseDown(e);
                 base.OnMouseDown(e);
+            }
+
+            /// <summary>With the vertical bar hidden (VerticalScrollState.AlwaysHide) the wheel still scrolls, three rows a notch.</summary>
+            protected override void OnMouseWheel(MouseEventArgs e)
+            {
+                base.OnMouseWheel(e);
+                int row = FirstDisplayedScrollingRowIndex;
+                if ((ScrollBars & ScrollBars.Vertical) != 0 || row < 0) return;
+                for (int n = Math.Abs(e.Delta) / 120 * 3; n > 0; n--)
+                {
+                    int next = e.Delta < 0 ? Rows.GetNextRow(row, DataGridViewElementStates.Visible) : Rows.GetPreviousRow(row, DataGridViewElementStates.Visible);
+                    if (next < 0) break;
+                    row = next;
+                }
+                FirstDisplayedScrollingRowIndex = row;
             }
         }
 
