@@ -23,7 +23,7 @@ namespace VirtualMailer.Tests
                 var contact = new MailingListAddress(tag + "-ann@test.example", "Ann");
                 var pass = new CampaignPass { CampaignPassGUID = tag, Campaign = new Campaign("Spring " + tag, "") };
                 var sent = new SentMessage(DateTime.Now, 0, 0) { CampaignPass = pass, MailingListAddress = contact, Email = contact.EmailAddress };
-                var account = new MailAccount { AccountName = "Bounces " + tag };
+                var account = new MailAccount { AccountName = "Bounces " + tag, Created = DateTime.Now };
                 db.SentMessages.Add(sent);
                 db.MailAccounts.Add(account);
                 db.SaveChanges();
