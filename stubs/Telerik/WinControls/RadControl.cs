@@ -326,6 +326,7 @@ namespace Telerik.WinControls
         internal Font Font;
         internal Color Color;
 
+        private static readonly System.Collections.Generic.Dictionary<string, Font> Fonts = new System.Collections.Generic.Dictionary<string, Font>();
         private static readonly Regex Tag = new Regex("<[^>]*>");
         private static readonly Regex Size = new Regex(@"font-size:\s*([0-9.]+)pt", RegexOptions.IgnoreCase);
         private static readonly Regex Colour = new Regex(@"[^-]color:\s*(#[0-9a-fA-F]{6}|[a-zA-Z]+)", RegexOptions.IgnoreCase);
@@ -339,7 +340,12 @@ namespace Telerik.WinControls
             if (Regex.IsMatch(text, "<i>", RegexOptions.IgnoreCase)) style |= FontStyle.Italic;
             var m = Size.Match(text);
             float size = m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : font.Size;
-            if (style != FontStyle.Regular || m.Success) result.Font = new Font(font.FontFamily, size, font.Style | style);
+            if (style != FontStyle.Regular || m.Success)
+            {
+                // Painting parses the text again each time, so each font is made once.
+                var key = font.FontFamily.Name + "|" + size + "|" + (font.Style | style);
+                if (!Fonts.TryGetValue(key, out result.Font)) Fonts[key] = result.Font = new Font(font.FontFamily, size, font.Style | style);
+            }
             var c = Colour.Match(" " + text);
             if (c.Success) result.Color = ColorTranslator.FromHtml(c.Groups[1].Value);
             var plain = Regex.Replace(text, @"<br\s*/?>", "\n", RegexOptions.IgnoreCase);
