@@ -75,7 +75,6 @@ namespace Telerik.WinControls.UI
             {
                 if (boundList != null) boundList.ListChanged -= BoundListChanged;
                 dataSource = value;
-                itemProperties = value == null ? null : ListBindingHelper.GetListItemProperties(value);
                 boundList = value == null ? null : ListBindingHelper.GetList(value) as IBindingList;
                 if (boundList != null) boundList.ListChanged += BoundListChanged;
                 if (AutoGenerateColumns && value != null) GenerateColumns();
@@ -188,6 +187,7 @@ namespace Telerik.WinControls.UI
 
         private void GenerateColumns()
         {
+            itemProperties = ListBindingHelper.GetListItemProperties(dataSource);
             Columns.Clear();
             foreach (PropertyDescriptor property in itemProperties)
             {
@@ -207,6 +207,8 @@ namespace Telerik.WinControls.UI
             View.Rows.Clear();
             if (dataSource != null)
             {
+                // A BindingSource can get its list (and so its item properties) after it was bound.
+                itemProperties = ListBindingHelper.GetListItemProperties(dataSource);
                 if (AutoGenerateColumns && Columns.Count == 0) GenerateColumns();
                 foreach (var item in ListBindingHelper.GetList(dataSource) as IEnumerable ?? new object[0])
                 {
