@@ -181,7 +181,8 @@ namespace VirtualMailer
 
         /// <summary>
         /// The form may be closed while the fetch is pending, so ObjectDisposedException is
-        /// ignored. Other failures are only logged, and the feed area is left as it was.
+        /// ignored. Other failures are logged, and the empty feed view is hidden: a WebView2 that
+        /// never started cannot paint under Mono, which has no user32 BeginPaint.
         /// </summary>
         private async Task FetchNewsFeedAsync()
         {
@@ -197,6 +198,7 @@ namespace VirtualMailer
             catch (Exception ex)
             {
                 Logging.ErrLogger(ex, "Failed to load news feed.");
+                newsWebView.Visible = false;
             }
         }
         private async void FrmSettings_Load(object sender, EventArgs e)

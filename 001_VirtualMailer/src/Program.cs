@@ -55,6 +55,10 @@ namespace VirtualMailer
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                // Mono ends the program on an exception in a window's message handling, where .NET
+                // offers to continue. A WebView2 that never started throws there when painted (Mono
+                // has no user32 BeginPaint; Mono then puts a crossed box in its place): it is logged.
+                Application.ThreadException += (sender, e) => Logging.ErrLogger(e.Exception, "Unhandled exception in the message loop.");
 
                 SettingsMigration.UpgradeUserSettingsIfRequired();
                 AppTheme.Initialize();
