@@ -27,6 +27,7 @@ namespace VirtualMailer
         private const string SingleInstanceMutexName = "Local\\VirtualMailer.SingleInstance";
 
         private static Mutex _singleInstanceMutex;
+        private static FileStream _singleInstanceLock;
 
         internal static frmMain MainForm;
         internal static frmMainMailAccounts MainMailAccounts;
@@ -67,6 +68,10 @@ namespace VirtualMailer
                 // block. A later instance gets firstInstance false and ownership is never granted
                 // to it.
                 _singleInstanceMutex = new Mutex(true, SingleInstanceMutexName, out firstInstance);
+                // Mono keeps a named mutex inside its own process, so a lock on a file in the user's
+                // log folder tells a later instance that one is running.
+                _singleInstanceLock = new FileStream(Path.Combine(Logging.LogFilePath, "VirtualMailer.SingleInstance.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                try { _singleInstanceLock.Lock(0, 1); } catch (IOException) { firstInstance = false; }
 
                 if (!firstInstance)
                 {
