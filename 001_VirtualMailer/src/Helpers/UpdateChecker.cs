@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -14,6 +15,11 @@ namespace VirtualMailer.Helpers
     {
         private const int TimeoutSeconds = 5;
 
+        /// <summary>
+        /// Constants.VersionCheckUrl, unless the appSettings entry "VersionCheckUrl" names another address.
+        /// </summary>
+        private static string VersionCheckUrl => ConfigurationManager.AppSettings["VersionCheckUrl"] ?? Constants.VersionCheckUrl;
+
         public static async Task<UpdateInfo> CheckForUpdateAsync()
         {
             Logging.LogEntry("Starting update check...", true);
@@ -21,13 +27,13 @@ namespace VirtualMailer.Helpers
             {
                 string currentVersion = GetCurrentVersion();
                 Logging.LogEntry($"Current application version: {currentVersion}", true);
-                Logging.LogEntry("Fetching version metadata from: " + Constants.VersionCheckUrl, true);
+                Logging.LogEntry("Fetching version metadata from: " + VersionCheckUrl, true);
 
                 // A new client is created per call, with a 5-second timeout.
                 using (HttpClient client = new HttpClient())
                 {
                     client.Timeout = TimeSpan.FromSeconds(TimeoutSeconds);
-                    HttpResponseMessage response = await client.GetAsync(Constants.VersionCheckUrl);
+                    HttpResponseMessage response = await client.GetAsync(VersionCheckUrl);
                     if (!response.IsSuccessStatusCode)
                     {
                         Logging.LogEntry($"Update check failed: HTTP {response.StatusCode}", true);
