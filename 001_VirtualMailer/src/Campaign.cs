@@ -385,7 +385,7 @@ namespace VirtualMailer
 
                 // Only images whose FileName or ContentID appears in the HTML, and which have
                 // content, are attached inline. Their ContentID serves as the cid.
-                var allCampaignImages = dataConnection.Database.SqlQuery<VirtualMailer.Models.CampaignImage>("SELECT * FROM CampaignImages WHERE CampaignID = {0}", ID).ToList();
+                var allCampaignImages = dataConnection.Database.SqlQuery<CampaignImage>("SELECT * FROM CampaignImages WHERE CampaignID = {0}", ID).ToList();
                 var referencedImageKeys = CampaignImageSyncService.ExtractReferencedImageKeys(MessageHTML);
 
                 foreach (var image in allCampaignImages)
