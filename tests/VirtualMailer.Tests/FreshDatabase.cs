@@ -13,6 +13,7 @@ namespace VirtualMailer.Tests
         private static readonly string Database = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZenvaNoSoftware", "VirtualMailer", "ZenvaNoMailer.db");
         private readonly frmMain mainForm = Program.MainForm;
         private readonly frmMainMailAccounts mailAccounts = Program.MainMailAccounts;
+        private readonly frmMainMailingLists mailingLists = Program.MainMailingLists;
 
         protected FreshDatabase()
         {
@@ -26,6 +27,7 @@ namespace VirtualMailer.Tests
             Program.MainForm.Dispose();
             Program.MainForm = mainForm;
             Program.MainMailAccounts = mailAccounts;
+            Program.MainMailingLists = mailingLists;
             File.Delete(Database);
             if (File.Exists(Database + ".aside")) File.Move(Database + ".aside", Database);
         }
