@@ -4,6 +4,11 @@ using System.Xml.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
 using VirtualMailer.Helpers;
 
 namespace VirtualMailer.Licensing
@@ -240,11 +245,14 @@ namespace VirtualMailer.Licensing
             }
 
             License license;
-            using (var rsa = new RSACng(2048))
+            // BouncyCastle's PSS verifier (MGF1 and a salt as long as the hash, as RSASignaturePadding.Pss):
+            // Mono has no RSACng, and its RSA classes have no PSS padding.
+            var rsa = new PssSigner(new RsaEngine(), new Sha256Digest());
             {
                 try
                 {
-                    rsa.ImportParameters(ParseRsaPublicKeyXml(PublicKeyXml));
+                    RSAParameters key = ParseRsaPublicKeyXml(PublicKeyXml);
+                    rsa.Init(false, new RsaKeyParameters(false, new Org.BouncyCastle.Math.BigInteger(1, key.Modulus), new Org.BouncyCastle.Math.BigInteger(1, key.Exponent)));
                 }
                 catch (Exception)
                 {
@@ -253,11 +261,10 @@ namespace VirtualMailer.Licensing
 
                 // The signature covers the raw payload bytes (RSA-PSS with SHA-256). The JSON is
                 // parsed only after it verifies.
-                bool verified = rsa.VerifyData(
-                    payloadBytes,
-                    signatureBytes,
-                    HashAlgorithmName.SHA256,
-                    RSASignaturePadding.Pss);
+                rsa.BlockUpdate(payloadBytes, 0, payloadBytes.Length);
+                bool verified;
+                try { verified = rsa.VerifySignature(signatureBytes); }
+                catch (CryptoException) { verified = false; }
 
                 if (!verified)
                     throw new Exception("License signature is invalid or tampered.");
