@@ -27,9 +27,13 @@ namespace VirtualMailer.Tests
         public SettingsScreenTests()
         {
             LicenseManager.Initialize();
+        }
+
+        private void ShowSettings()
+        {
             host.Controls.Add(settings);
-            // No feed is served here, so the screen hides its feed view, as it does first here: under Mono a
-            // WebView2 without its runtime throws when painted (the program logs that from its message loop).
+            // No feed is served here, and the screen hides its feed view once the fetch fails; it is hidden from the
+            // start, as under Mono a WebView2 without its runtime throws when painted (the program logs that).
             Find<Control>(settings, "newsWebView").Visible = false;
             settings.Show();
             host.Show();
@@ -46,6 +50,7 @@ namespace VirtualMailer.Tests
         {
             string licenceFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZenvaNoSoftware", "VirtualMailer", "vmlicense.dat");
             DateTime licenceFileWritten = File.GetLastWriteTimeUtc(licenceFile);
+            ShowSettings();
             string payload = Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"Type\":2,\"Name\":\"Agency User\",\"Expiration\":\"9999-12-31T00:00:00Z\"}"));
             var random = new Random(7);
             byte[] signature = new byte[256], shortSignature = new byte[5];
@@ -65,6 +70,55 @@ namespace VirtualMailer.Tests
             Assert.Equal(LicenseType.Basic, LicenseManager.CurrentLicense.Type);
             Assert.Equal("Basic Version (Free Perpetual Edition)", Find<RadLabel>(settings, "lblLicenseStatus").Text);
             Assert.Equal(licenceFileWritten, File.GetLastWriteTimeUtc(licenceFile));
+        }
+
+        [Fact]
+        public void OnBasicTheTrayStaysOffTheLogListShowsTheLogFolderAndAboutShowsTheCredits()
+        {
+            var tray = Find<RadCheckBox>(settings, "chkMinimizeToTray");
+            bool saved = Properties.Settings.Default.MinimizeToTrayEnabled;
+            try
+            {
+                // The saved setting is on, yet on Basic the box shows off and can't be turned on.
+                Properties.Settings.Default.MinimizeToTrayEnabled = true;
+                ShowSettings();
+                Assert.False(tray.Checked);
+                Run(() => tray.Checked = true, () => Answer(DialogResult.OK));
+                Assert.Contains("system tray requires a Professional license", MessageText);
+                Assert.False(tray.Checked);
+            }
+            finally
+            {
+                Properties.Settings.Default.MinimizeToTrayEnabled = saved;
+            }
+
+            // The list is read again each time the screen shows: the folder's .log files, newest first.
+            string newest = Path.Combine(Logging.LogFilePath, "zz-" + Guid.NewGuid().ToString("N") + ".log");
+            File.WriteAllText(newest, "entry");
+            File.SetLastWriteTime(newest, DateTime.Now.AddDays(1));
+            File.WriteAllText(Path.ChangeExtension(newest, ".txt"), "not a log");
+            settings.Hide();
+            settings.Show();
+            var logs = Find<RadListControl>(settings, "rgvLogFiles").Items.Select(i => i.Text).ToList();
+            Assert.Equal(new DirectoryInfo(Logging.LogFilePath).GetFiles("*.log").Length, logs.Count);
+            Assert.Equal(Path.GetFileName(newest), logs[0]);
+            File.Delete(newest);
+            File.Delete(Path.ChangeExtension(newest, ".txt"));
+
+            string credits = null;
+            Run(() => Find<RadButton>(settings, "btnShoutAbout").PerformClick(),
+                () => Click(Open<frmSplash>(), "btnCredits"),
+                () =>
+                {
+                    var dialog = Open<frmCredits>();
+                    if (dialog == null) return false;
+                    credits = Find<Control>(dialog, "txtCredits").Text;
+                    dialog.Close();
+                    return true;
+                },
+                () => { Open<frmSplash>()?.Close(); return true; });
+            string creditsFile = Path.Combine(Path.GetDirectoryName(typeof(SettingsScreenTests).Assembly.Location), "../../../../../001_VirtualMailer/Resources/Credits.txt");
+            Assert.Equal(File.ReadAllText(creditsFile), credits);
         }
     }
 }
