@@ -46,5 +46,24 @@ namespace VirtualMailer.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void TheFilterButtonShowsTheFilterRowWhileItIsOn()
+        {
+            Assert.True(MigrationLogic.CheckAndMigrate());
+            var list = new MailingList("Filter " + Guid.NewGuid().ToString("N"), "");
+            list.Update();
+            using (var form = new frmMailListEditor { EditList = list })
+            {
+                form.Show();
+                var grid = (RadGridView)typeof(frmMailListEditor).GetField("rgvMailListMembers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                var filter = (CommandBarToggleButton)typeof(frmMailListEditor).GetField("cmdBarToggleFilter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                filter.PerformClick();
+                Assert.Equal((Telerik.WinControls.Enumerations.ToggleState.On, true), (filter.ToggleState, grid.EnableFiltering));
+                filter.PerformClick();
+                Assert.Equal((Telerik.WinControls.Enumerations.ToggleState.Off, false), (filter.ToggleState, grid.EnableFiltering));
+                form.Close();
+            }
+        }
     }
 }

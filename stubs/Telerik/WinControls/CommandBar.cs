@@ -1,7 +1,7 @@
 // Stand-in for Telerik UI for WinForms: the command bar (rows of strips of buttons, toggle buttons,
-// separators and hosted controls). Own code written from the callers in 001_VirtualMailer. Each strip is
-// shown as a WinForms ToolStrip and each item as a ToolStripItem that follows the item's properties and
-// raises the item's events.
+// separators and hosted controls). Own code written from the callers in 001_VirtualMailer. Rows, strips and
+// items are elements laid out by the bar and drawn by it (RadControl); the bar raises the items' events and
+// shows each hosted control over its item.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -11,56 +11,48 @@ using Telerik.WinControls.Enumerations;
 
 namespace Telerik.WinControls.UI
 {
-    /// <summary>An item of a strip, shown by a ToolStripItem.</summary>
+    /// <summary>An item of a strip: its image, and its text when DrawText is set, within MinSize and MaxSize.</summary>
     public class RadCommandBarBaseItem : LightVisualElement
     {
-        internal RadCommandBarBaseItem(ToolStripItem toolItem)
-        {
-            ToolItem = toolItem;
-            toolItem.Click += (s, e) => OnClick(e);
-            toolItem.MouseDown += (s, e) => OnMouseDown(e);
-            toolItem.MouseUp += (s, e) => OnMouseUp(e);
-            toolItem.MouseEnter += (s, e) => OnMouseEnter(e);
-            toolItem.MouseLeave += (s, e) => OnMouseLeave(e);
-            TextImageRelation = TextImageRelation.ImageBeforeText;
-        }
-
-        internal ToolStripItem ToolItem { get; }
-
         public string DisplayName { get; set; }
         /// <summary>The overflow menu is not shown by this stand-in; the value is kept.</summary>
         public bool VisibleInOverflowMenu { get; set; }
 
+        /// <summary>The bar draws an item's image at its ImageScalingSize.</summary>
+        internal override Size ImageDrawSize => Image == null ? Size.Empty : (ElementTree?.Control as RadCommandBar)?.ImageScalingSize ?? Image.Size;
+
+        /// <summary>A command bar item shows its image only, unless DrawText is set.</summary>
+        protected override object GetDefaultValue(RadProperty property) =>
+            property == DrawTextProperty ? false : base.GetDefaultValue(property);
+
         protected internal override void OnMouseEnter(EventArgs e)
         {
-            ToolItem.ToolTipText = ScreenTip?.ToolTipText ?? ToolTipText ?? (DrawText ? null : Text);
             (ElementTree?.Control as RadCommandBar)?.OnScreenTipNeeded(this);
             base.OnMouseEnter(e);
         }
 
-        protected override void OnPropertyChanged(RadProperty property)
+        /// <summary>The size the item takes: image and drawn text placed by TextImageRelation, plus padding, within MinSize and MaxSize.</summary>
+        internal virtual Size Measure()
         {
-            base.OnPropertyChanged(property);
-            var t = ToolItem;
-            if (property == TextProperty) t.Text = Text;
-            else if (property == ImageProperty) t.Image = Image;
-            else if (property == EnabledProperty) t.Enabled = Enabled;
-            else if (property == VisibilityProperty) t.Visible = Visibility == ElementVisibility.Visible;
-            else if (property == BackColorProperty) t.BackColor = IsLocalValue(property) ? BackColor : Color.Empty;
-            else if (property == ForeColorProperty) t.ForeColor = ForeColor;
-            else if (property == FontProperty) t.Font = Font;
-            else if (property == MarginProperty) t.Margin = Margin;
-            else if (property == PaddingProperty) t.Padding = Padding;
-            else if (property == TextAlignmentProperty) t.TextAlign = TextAlignment;
-            else if (property == ImageAlignmentProperty) t.ImageAlign = ImageAlignment;
-            else if (property == TextImageRelationProperty) t.TextImageRelation = TextImageRelation;
-            else if (property == DrawTextProperty) t.DisplayStyle = DrawText ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+            var image = ImageDrawSize;
+            var text = DrawText && Text.Length > 0 ? TextRenderer.MeasureText(Text, Font) : Size.Empty;
+            Size content;
+            if (TextImageRelation == TextImageRelation.ImageAboveText || TextImageRelation == TextImageRelation.TextAboveImage)
+                content = new Size(Math.Max(image.Width, text.Width), image.Height + text.Height);
+            else if (TextImageRelation == TextImageRelation.ImageBeforeText || TextImageRelation == TextImageRelation.TextBeforeImage)
+                content = new Size(image.Width + text.Width, Math.Max(image.Height, text.Height));
+            else content = new Size(Math.Max(image.Width, text.Width), Math.Max(image.Height, text.Height));
+            return Fit(content + Padding.Size, MinSize, MaxSize);
         }
+
+        internal static Size Fit(Size size, Size min, Size max) => new Size(Fit(size.Width, min.Width, max.Width), Fit(size.Height, min.Height, max.Height));
+
+        /// <summary>At least min; at most max where max is above 0.</summary>
+        internal static int Fit(int value, int min, int max) => max > 0 ? Math.Min(Math.Max(value, min), max) : Math.Max(value, min);
     }
 
     public class CommandBarButton : RadCommandBarBaseItem
     {
-        public CommandBarButton() : base(new ToolStripButton()) { }
     }
 
     /// <summary>A button that stays pressed (On) until clicked again.</summary>
@@ -69,8 +61,6 @@ namespace Telerik.WinControls.UI
         private ToggleState toggleState;
         private ControlBindingsCollection dataBindings;
         private BindingContext bindingContext;
-
-        public CommandBarToggleButton() : base(new ToolStripButton()) { }
 
         public event StateChangingEventHandler ToggleStateChanging;
         public event StateChangedEventHandler ToggleStateChanged;
@@ -85,15 +75,16 @@ namespace Telerik.WinControls.UI
                 ToggleStateChanging?.Invoke(this, args);
                 if (args.Cancel) return;
                 toggleState = value;
-                ((ToolStripButton)ToolItem).Checked = value == ToggleState.On;
+                ElementTree?.Control?.ElementChanged(this, null);
                 ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(value));
             }
         }
 
+        /// <summary>Click is raised before the state changes, so a Click handler reads the state the button had when clicked.</summary>
         protected internal override void OnClick(EventArgs e)
         {
-            ToggleState = ToggleState == ToggleState.On ? ToggleState.Off : ToggleState.On;
             base.OnClick(e);
+            ToggleState = ToggleState == ToggleState.On ? ToggleState.Off : ToggleState.On;
         }
 
         public ControlBindingsCollection DataBindings => dataBindings ?? (dataBindings = new ControlBindingsCollection(this));
@@ -111,24 +102,32 @@ namespace Telerik.WinControls.UI
 
     public class CommandBarDropDownButton : RadCommandBarBaseItem
     {
-        public CommandBarDropDownButton() : base(new ToolStripDropDownButton()) { }
     }
 
+    /// <summary>A line between items, as tall as its strip less its margin. The line is its fill: a BackColor replaces its grey.</summary>
     public class CommandBarSeparator : RadCommandBarBaseItem
     {
-        public CommandBarSeparator() : base(new ToolStripSeparator()) { }
+        public CommandBarSeparator()
+        {
+            BackColor = Color.Gray;
+        }
+
+        internal override Size Measure() => new Size(Math.Max(2, MinSize.Width), MinSize.Height);
     }
 
-    /// <summary>Hosts a control in a strip.</summary>
+    /// <summary>Hosts a control in a strip: the bar shows the control over the item.</summary>
     public class CommandBarHostItem : RadCommandBarBaseItem
     {
-        public CommandBarHostItem(Control hostedControl) : base(new ToolStripControlHost(hostedControl) { AutoSize = false, Size = hostedControl.Size })
+        public CommandBarHostItem(Control hostedControl)
         {
             HostedControl = hostedControl;
         }
 
         public Control HostedControl { get; }
-        public ContentAlignment Alignment { get => ToolItem.Alignment == ToolStripItemAlignment.Right ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft; set { } }
+        /// <summary>Items are centred in their strip; the value is kept.</summary>
+        public ContentAlignment Alignment { get; set; }
+
+        internal override Size Measure() => Fit(HostedControl.Size, MinSize, MaxSize);
     }
 
     public class CommandBarGrip : LightVisualElement
@@ -154,7 +153,6 @@ namespace Telerik.WinControls.UI
         {
             base.InsertItem(index, item);
             owner.Children.Add(item);
-            owner.ToolStrip.Items.Insert(index, item.ToolItem);
         }
 
         protected override void SetItem(int index, RadCommandBarBaseItem item)
@@ -166,48 +164,30 @@ namespace Telerik.WinControls.UI
         protected override void RemoveItem(int index)
         {
             owner.Children.Remove(this[index]);
-            owner.ToolStrip.Items.Remove(this[index].ToolItem);
             base.RemoveItem(index);
         }
 
         protected override void ClearItems()
         {
             foreach (var item in this) owner.Children.Remove(item);
-            owner.ToolStrip.Items.Clear();
             base.ClearItems();
         }
     }
 
-    /// <summary>A strip of items, shown as a ToolStrip; collapsing Grip hides its grip, collapsing OverflowButton its overflow.</summary>
+    /// <summary>A strip of items laid out left to right. Its grip and overflow button are not drawn by this stand-in.</summary>
     public class CommandBarStripElement : LightVisualElement
     {
         public CommandBarStripElement()
         {
-            ToolStrip = new ToolStrip { Dock = DockStyle.None, AutoSize = true, RenderMode = ToolStripRenderMode.System };
             Items = new RadCommandBarBaseItemCollection(this);
             Grip.Parent = this;
             OverflowButton.Parent = this;
         }
 
-        internal ToolStrip ToolStrip { get; }
-
         public RadCommandBarBaseItemCollection Items { get; }
         public CommandBarGrip Grip { get; } = new CommandBarGrip();
         public CommandBarOverflowButton OverflowButton { get; } = new CommandBarOverflowButton();
         public string DisplayName { get; set; }
-
-        /// <summary>Brings the ToolStrip in line with the strip's settings.</summary>
-        internal void SyncToolStrip()
-        {
-            var t = ToolStrip;
-            t.Visible = Visibility == ElementVisibility.Visible;
-            t.GripStyle = Grip.Visibility == ElementVisibility.Visible ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
-            t.CanOverflow = OverflowButton.Visibility == ElementVisibility.Visible;
-            if (IsLocalValue(BackColorProperty)) t.BackColor = BackColor;
-            t.Padding = Padding;
-            t.Margin = Margin;
-            t.MinimumSize = new Size(MinSize.Width, Math.Min(MinSize.Height, MaxSize.Height > 0 ? MaxSize.Height : int.MaxValue));
-        }
     }
 
     public class CommandBarStripElementCollection : Collection<CommandBarStripElement>
@@ -297,7 +277,12 @@ namespace Telerik.WinControls.UI
     {
     }
 
-    /// <summary>Rows of strips stacked from the top; docked at the top or bottom, its height follows the rows.</summary>
+    /// <summary>
+    /// Rows of strips stacked from the top; docked at the top or bottom, its height follows the rows. An item
+    /// takes its measured width and the height of its strip (less its margin), or is centred when its MaxSize
+    /// keeps it lower; a row is as tall as its tallest strip (its tallest item, at least the strip's MinSize),
+    /// within the row's MinSize and MaxSize, and its strips take its height. A toggle button that is On is shaded.
+    /// </summary>
     public class RadCommandBar : RadControl
     {
         private Size imageScalingSize = new Size(16, 16);
@@ -326,9 +311,7 @@ namespace Telerik.WinControls.UI
 
         protected override void OnElementChanged(RadElement element, RadProperty property)
         {
-            if (element is CommandBarStripElement || element is CommandBarRowElement || element is RadCommandBarElement ||
-                element is CommandBarGrip || element is CommandBarOverflowButton)
-                ArrangeStrips();
+            if (property != RadElement.BoundsProperty) ArrangeStrips();
             base.OnElementChanged(element, property);
         }
 
@@ -338,32 +321,79 @@ namespace Telerik.WinControls.UI
             ArrangeStrips();
         }
 
-        /// <summary>Puts every strip's ToolStrip in this control, row under row, and sizes the bar to its rows.</summary>
+        private static bool Shown(RadElement element) => element.Visibility != ElementVisibility.Collapsed;
+
+        /// <summary>Sets the bounds of every row, strip and item, shows each hosted control over its item and sizes the bar to its rows.</summary>
         private void ArrangeStrips()
         {
-            if (arranging) return;
+            if (arranging || Rows == null) return;
             arranging = true;
             int y = 0;
             foreach (var row in Rows)
             {
-                int x = 0, height = Math.Max(row.MinSize.Height, 0);
+                int x = 0, height = 0;
                 foreach (var strip in row.Strips)
                 {
-                    strip.SyncToolStrip();
-                    var t = strip.ToolStrip;
-                    t.ImageScalingSize = imageScalingSize;
-                    if (t.Parent != this) Controls.Add(t);
-                    if (!t.Visible) continue;
-                    t.Location = new Point(x, y);
-                    x += t.Width;
-                    height = Math.Max(height, t.Height);
+                    int width = strip.Padding.Left, stripHeight = 0;
+                    foreach (var item in strip.Items)
+                    {
+                        if (!Shown(item)) continue;
+                        var size = item.Measure();
+                        item.Size = size;
+                        width += item.Margin.Horizontal + size.Width;
+                        stripHeight = Math.Max(stripHeight, size.Height + item.Margin.Vertical);
+                    }
+                    width = RadCommandBarBaseItem.Fit(width + strip.Padding.Right, strip.MinSize.Width, strip.MaxSize.Width);
+                    stripHeight = RadCommandBarBaseItem.Fit(stripHeight + strip.Padding.Vertical, strip.MinSize.Height, strip.MaxSize.Height);
+                    strip.Bounds = new Rectangle(x + strip.Margin.Left, strip.Margin.Top, width, stripHeight);
+                    if (!Shown(strip)) continue;
+                    x += width + strip.Margin.Horizontal;
+                    height = Math.Max(height, stripHeight + strip.Margin.Vertical);
                 }
-                if (row.MaxSize.Height > 0) height = Math.Min(height, row.MaxSize.Height);
+                height = RadCommandBarBaseItem.Fit(height, row.MinSize.Height, row.MaxSize.Height);
                 row.Bounds = new Rectangle(0, y, Width, height);
-                y += height;
+                if (Shown(row)) y += height;
+                foreach (var strip in row.Strips)
+                {
+                    strip.Bounds = new Rectangle(strip.Bounds.X, strip.Margin.Top, strip.Bounds.Width, Math.Max(0, height - strip.Margin.Vertical));
+                    PlaceItems(strip, Shown(row) && Shown(strip));
+                }
             }
             if ((Dock == DockStyle.Top || Dock == DockStyle.Bottom) && y > 0) Height = y;
             arranging = false;
+            Invalidate();
+        }
+
+        /// <summary>Places the strip's items left to right, as tall as the strip allows, and the hosted controls over them.</summary>
+        private void PlaceItems(CommandBarStripElement strip, bool shown)
+        {
+            int x = strip.Padding.Left, inner = strip.Bounds.Height - strip.Padding.Vertical;
+            foreach (var item in strip.Items)
+            {
+                var height = Math.Max(0, inner - item.Margin.Vertical);
+                if (item.MaxSize.Height > 0) height = Math.Min(height, item.MaxSize.Height);
+                int top = strip.Padding.Top + item.Margin.Top + (inner - item.Margin.Vertical - height) / 2;
+                if (Shown(item))
+                {
+                    x += item.Margin.Left;
+                    item.Bounds = new Rectangle(x, top, item.Size.Width, height);
+                    x += item.Size.Width + item.Margin.Right;
+                }
+                if (!(item is CommandBarHostItem host)) continue;
+                if (host.HostedControl.Parent != this) Controls.Add(host.HostedControl);
+                host.HostedControl.Bounds = host.ControlBoundingRectangle;
+                host.HostedControl.Visible = shown && Shown(item);
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            foreach (var row in Rows)
+                foreach (var strip in row.Strips)
+                    foreach (var item in strip.Items)
+                        if (item is CommandBarToggleButton toggle && toggle.ToggleState == ToggleState.On && Shown(item) && Shown(strip) && Shown(row))
+                            using (var brush = new SolidBrush(Color.FromArgb(60, SystemColors.Highlight))) e.Graphics.FillRectangle(brush, item.ControlBoundingRectangle);
         }
     }
 }

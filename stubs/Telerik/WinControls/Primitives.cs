@@ -137,6 +137,8 @@ namespace Telerik.WinControls.UI
         public ContentAlignment ImageAlignment { get => (ContentAlignment)GetValue(ImageAlignmentProperty); set => SetValue(ImageAlignmentProperty, value); }
         public TextImageRelation TextImageRelation { get => (TextImageRelation)GetValue(TextImageRelationProperty); set => SetValue(TextImageRelationProperty, value); }
         public bool TextWrap { get => (bool)GetValue(TextWrapProperty); set => SetValue(TextWrapProperty, value); }
+        /// <summary>The size the image is drawn at.</summary>
+        internal virtual Size ImageDrawSize => Image?.Size ?? Size.Empty;
         public bool ClipDrawing { get; set; }
         public bool ClipText { get; set; }
 

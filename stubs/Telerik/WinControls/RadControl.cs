@@ -21,6 +21,7 @@ namespace Telerik.WinControls
         private ToolTip toolTip;
         private string toolTipShown;
         private RadItem hoverItem;
+        private RadItem pressedItem;
 
         public RadControl()
         {
@@ -116,7 +117,8 @@ namespace Telerik.WinControls
             if (text != toolTipShown)
             {
                 toolTipShown = text;
-                if (toolTip == null) toolTip = new ToolTip();
+                // ShowAlways: Mono shows tips only in the active window, and without a window manager none is active.
+                if (toolTip == null) toolTip = new ToolTip { ShowAlways = true };
                 toolTip.SetToolTip(this, text);
             }
         }
@@ -130,13 +132,17 @@ namespace Telerik.WinControls
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (hoverItem != null && hoverItem.Enabled) hoverItem.OnMouseDown(e);
+            pressedItem = hoverItem != null && hoverItem.Enabled ? hoverItem : null;
+            pressedItem?.OnMouseDown(e);
         }
 
+        /// <summary>The item that took the mouse down takes the mouse up, wherever the mouse went meanwhile.</summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (hoverItem != null && hoverItem.Enabled) hoverItem.OnMouseUp(e);
+            var item = pressedItem ?? (hoverItem != null && hoverItem.Enabled ? hoverItem : null);
+            pressedItem = null;
+            item?.OnMouseUp(e);
         }
 
         protected override void OnClick(EventArgs e)
@@ -214,7 +220,7 @@ namespace Telerik.WinControls
             }
             else if (light != null && light.DrawText) s = light.Text;
             if (!enabled) fore = SystemColors.GrayText;
-            DrawImageAndText(g, inner, light?.Image, light?.ImageLayout ?? ImageLayout.None, light?.ImageAlignment ?? ContentAlignment.MiddleCenter,
+            DrawImageAndText(g, inner, light?.Image, light?.ImageDrawSize ?? Size.Empty, light?.ImageLayout ?? ImageLayout.None, light?.ImageAlignment ?? ContentAlignment.MiddleCenter,
                 light?.TextImageRelation ?? TextImageRelation.Overlay, s, font, fore,
                 light?.TextAlignment ?? ContentAlignment.MiddleLeft, light?.TextWrap ?? false);
 
@@ -260,15 +266,15 @@ namespace Telerik.WinControls
 
         /// <summary>
         /// Draws the image and the text in r. Image above text keeps a line at the bottom for the text; image before
-        /// text keeps the image's width at the left. The image shrinks to fit (keeping its shape) with ImageLayout
-        /// Zoom or when it is larger than its area.
+        /// text keeps the image's width at the left. The image is drawn at imageSize; it shrinks to fit (keeping its
+        /// shape) with ImageLayout Zoom or when it is larger than its area.
         /// </summary>
-        internal static void DrawImageAndText(Graphics g, Rectangle r, Image image, ImageLayout layout, ContentAlignment imageAlign,
+        internal static void DrawImageAndText(Graphics g, Rectangle r, Image image, Size imageSize, ImageLayout layout, ContentAlignment imageAlign,
             TextImageRelation relation, string text, Font font, Color fore, ContentAlignment textAlign, bool wrap)
         {
             if (image != null)
             {
-                var size = image.Size;
+                var size = imageSize;
                 Rectangle imageArea = r;
                 if (!string.IsNullOrEmpty(text) && font != null)
                 {
