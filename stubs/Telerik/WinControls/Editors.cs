@@ -55,13 +55,26 @@ namespace Telerik.WinControls.UI
         {
             base.OnBackColorChanged(e);
             if (!Element.IsLocalValue(VisualElement.BackColorProperty) && BackColor.A == 255) Hosted.BackColor = BackColor;
+            SyncForeColor();
+        }
+
+        protected override void OnForeColorChanged(EventArgs e)
+        {
+            base.OnForeColorChanged(e);
+            SyncForeColor();
+        }
+
+        /// <summary>The editor's text takes the control's colour, readable on the editor's background.</summary>
+        private void SyncForeColor()
+        {
+            if (!Element.IsLocalValue(VisualElement.ForeColorProperty)) Hosted.ForeColor = ElementPainter.Readable(ForeColor, Hosted.BackColor);
         }
 
         protected override void OnElementChanged(RadElement element, RadProperty property)
         {
             if (element == Element)
             {
-                if (property == VisualElement.BackColorProperty) Hosted.BackColor = Element.IsLocalValue(property) ? Element.BackColor : BackColor;
+                if (property == VisualElement.BackColorProperty) { Hosted.BackColor = Element.IsLocalValue(property) ? Element.BackColor : BackColor; SyncForeColor(); }
                 if (property == VisualElement.ForeColorProperty) Hosted.ForeColor = Element.ForeColor;
                 if (property == VisualElement.FontProperty) Hosted.Font = Element.Font;
             }

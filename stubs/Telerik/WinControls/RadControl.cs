@@ -97,7 +97,9 @@ namespace Telerik.WinControls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            foreach (var child in RootElement.Children) ElementPainter.Paint(e.Graphics, child, child.ControlBoundingRectangle, Enabled);
+            var back = BackColor;
+            for (Control c = this; back.A == 0 && c.Parent != null; c = c.Parent) back = c.Parent.BackColor;
+            foreach (var child in RootElement.Children) ElementPainter.Paint(e.Graphics, child, child.ControlBoundingRectangle, Enabled, back);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -172,7 +174,15 @@ namespace Telerik.WinControls
     /// <summary>Draws one element and the elements below it: fill, image and text, border, then child items.</summary>
     internal static class ElementPainter
     {
-        internal static void Paint(Graphics g, RadElement element, Rectangle r, bool enabled)
+        /// <summary>
+        /// The text colour on a surface: the callers' dark surfaces come with the theme's light text, so text left
+        /// at the default colour is drawn light on a dark surface.
+        /// </summary>
+        internal static Color Readable(Color fore, Color back) =>
+            fore == SystemColors.ControlText && back.A > 0 && back.GetBrightness() < 0.4f ? Color.WhiteSmoke : fore;
+
+        /// <summary>Paints the element in r; under is the colour already painted beneath it.</summary>
+        internal static void Paint(Graphics g, RadElement element, Rectangle r, bool enabled, Color under)
         {
             if (element.Visibility != ElementVisibility.Visible || r.Width <= 0 || r.Height <= 0) return;
             if (element is RadProgressBarElement progress)
@@ -219,7 +229,8 @@ namespace Telerik.WinControls
                 fore = text.ForeColor;
             }
             else if (light != null && light.DrawText) s = light.Text;
-            if (!enabled) fore = SystemColors.GrayText;
+            if (back.A > 0) under = back;
+            fore = enabled ? Readable(fore, under) : SystemColors.GrayText;
             DrawImageAndText(g, inner, light?.Image, light?.ImageDrawSize ?? Size.Empty, light?.ImageLayout ?? ImageLayout.None, light?.ImageAlignment ?? ContentAlignment.MiddleCenter,
                 light?.TextImageRelation ?? TextImageRelation.Overlay, s, font, fore,
                 light?.TextAlignment ?? ContentAlignment.MiddleLeft, light?.TextWrap ?? false);
@@ -232,7 +243,7 @@ namespace Telerik.WinControls
                 if (c is BasePrimitive || c.Bounds.IsEmpty) continue;
                 var cr = c.Bounds;
                 cr.Offset(r.Location);
-                Paint(g, c, cr, enabled);
+                Paint(g, c, cr, enabled, under);
             }
         }
 
