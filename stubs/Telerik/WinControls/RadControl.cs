@@ -67,7 +67,13 @@ namespace Telerik.WinControls
         public virtual void BeginInit() { }
         public virtual void EndInit() { }
 
-        void IElementTreeHost.ElementChanged(RadElement element, RadProperty property) => OnElementChanged(element, property);
+        void IElementTreeHost.ElementChanged(RadElement element, RadProperty property)
+        {
+            // The control's main element fills the control whatever size it is given.
+            if (property == RadElement.BoundsProperty && element.Parent == RootElement && element.AutoSize)
+                element.Bounds = RootElement.Bounds;
+            OnElementChanged(element, property);
+        }
 
         /// <summary>An element of the tree changed: by default the control repaints.</summary>
         protected virtual void OnElementChanged(RadElement element, RadProperty property) => Invalidate();

@@ -30,6 +30,31 @@ namespace Telerik.WinControls.UI
         public void BeginInit() { }
         public void EndInit() { }
 
+        /// <summary>
+        /// Scales the form and the absolute rows and columns of the table layout panels on it: .NET's
+        /// TableLayoutPanel scales them itself when its form autoscales, Mono's does not.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            base.ScaleControl(factor, specified);
+            ScaleAbsoluteStyles(this, factor);
+        }
+
+        private static void ScaleAbsoluteStyles(Control parent, SizeF factor)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is TableLayoutPanel table)
+                {
+                    foreach (ColumnStyle column in table.ColumnStyles)
+                        if (column.SizeType == SizeType.Absolute) column.Width *= factor.Width;
+                    foreach (RowStyle row in table.RowStyles)
+                        if (row.SizeType == SizeType.Absolute) row.Height *= factor.Height;
+                }
+                ScaleAbsoluteStyles(c, factor);
+            }
+        }
+
         void IElementTreeHost.ElementChanged(RadElement element, RadProperty property)
         {
             if (element == FormElement.TitleBar && property == RadElement.VisibilityProperty)
