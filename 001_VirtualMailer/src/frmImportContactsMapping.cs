@@ -37,9 +37,10 @@ namespace VirtualMailer
         }
 
         /// <summary>
-        /// One row per mappable field, in the fields' order. A column whose name matches a field
-        /// (ignoring case, spaces and punctuation; "Email" also matches EmailAddress) is chosen for
-        /// it, each column for one field at most.
+        /// One row per mappable field, in the fields' order. Each CSV column is chosen for one field
+        /// at most: first where its name equals the field's (ignoring case, spaces and
+        /// punctuation), then where one name begins with the other ("E-mail" for EmailAddress,
+        /// "First Name" for First).
         /// </summary>
         private void frmImportContactsMapping_Load(object sender, EventArgs e)
         {
@@ -55,13 +56,27 @@ namespace VirtualMailer
             rgvMapping.DataSource = fields.Select(f => new MappingRow { Field = f, Display = requiredFields.Contains(f) ? f + " (required)" : f }).ToList();
 
             var unused = new List<string>(columns);
+            var matches = new Dictionary<string, string>();
+            Func<string, string, bool>[] rules =
+            {
+                (field, column) => field == column,
+                (field, column) => column.Length > 0 && (field.StartsWith(column) || column.StartsWith(field))
+            };
+            foreach (var rule in rules)
+            {
+                foreach (string field in fields.Where(f => !matches.ContainsKey(f)))
+                {
+                    string match = unused.FirstOrDefault(c => rule(Normalize(field), Normalize(c)));
+                    if (match != null)
+                    {
+                        matches[field] = match;
+                        unused.Remove(match);
+                    }
+                }
+            }
             foreach (GridViewRowInfo row in rgvMapping.Rows)
             {
-                string field = Normalize(row.Cells[FieldColumn].Value as string);
-                string match = unused.FirstOrDefault(c => Normalize(c) == field) ?? unused.FirstOrDefault(c => Normalize(c).Length > 0 && field.StartsWith(Normalize(c)));
-                row.Cells[CsvColumn].Value = match ?? NotImported;
-                if (match != null)
-                    unused.Remove(match);
+                row.Cells[CsvColumn].Value = matches.TryGetValue((string)row.Cells[FieldColumn].Value, out string column) ? column : NotImported;
             }
             lblStatus.Text = $"{csvData.Rows.Count} rows to import" + (ImportToMailingList != null ? " into " + ImportToMailingList.Name : "");
         }

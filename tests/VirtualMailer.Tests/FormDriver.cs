@@ -18,21 +18,13 @@ namespace VirtualMailer.Tests
             if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             int next = 0;
-            Exception failure = null;
             var clock = Stopwatch.StartNew();
             using (var timer = new System.Windows.Forms.Timer { Interval = 250 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    try
-                    {
-                        if (next < steps.Length && steps[next]()) next++;
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = ex;
-                    }
-                    if (failure != null || clock.Elapsed > TimeSpan.FromSeconds(90))
+                    if (next < steps.Length && steps[next]()) next++;
+                    if (clock.Elapsed > TimeSpan.FromSeconds(90))
                     {
                         timer.Stop();
                         foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
@@ -41,9 +33,8 @@ namespace VirtualMailer.Tests
                 timer.Start();
                 show();
                 // Steps that act after the first dialog has returned (on a modeless form) still get their turn.
-                while (failure == null && next < steps.Length && clock.Elapsed < TimeSpan.FromSeconds(90)) { Application.DoEvents(); Thread.Sleep(20); }
+                while (next < steps.Length && clock.Elapsed < TimeSpan.FromSeconds(90)) { Application.DoEvents(); Thread.Sleep(20); }
             }
-            if (failure != null) throw new Exception("step " + next + " failed", failure);
             Assert.True(next == steps.Length, "the dialogs stopped before step " + next);
         }
 

@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Telerik.WinControls.UI;
+using Xunit;
+using static VirtualMailer.Tests.FormDriver;
+
+namespace VirtualMailer.Tests
+{
+    // The campaign editor's jobs that run through the forms of issue 11, on the program's own database.
+    public class CampaignFormsTests : IDisposable
+    {
+        private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        private Campaign campaign;
+        private MailingList first, second;
+
+        public CampaignFormsTests()
+        {
+            first = new MailingList("First " + tag, "");
+            first.Update();
+            second = new MailingList("Second " + tag, "");
+            second.Update();
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                campaign = new Campaign("Campaign " + tag, "");
+                campaign.CampaignListsSelecteds.Add(new CampaignListsSelected(0, first.ID));
+                db.Campaigns.Add(campaign);
+                db.SaveChanges();
+            }
+        }
+
+        public void Dispose()
+        {
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                db.CampaignListsSelecteds.RemoveRange(db.CampaignListsSelecteds.Where(s => s.CampaignID == campaign.ID).ToList());
+                db.Campaigns.RemoveRange(db.Campaigns.Where(c => c.ID == campaign.ID).ToList());
+                db.MailingLists.RemoveRange(db.MailingLists.Where(l => l.ID == first.ID || l.ID == second.ID).ToList());
+                db.SaveChanges();
+            }
+        }
+
+        [Fact]
+        public void TheMailingListsTickedForACampaignAreSavedAsItsSelection()
+        {
+            // The editor is loaded without being shown: its HTML views are WebView2 controls, which paint
+            // through Windows only.
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+
+            Run(() => Invoke(editor, "btnTo_Click"), () =>
+            {
+                var dialog = Open<frmCampaignMailListSelect>();
+                if (dialog == null) return false;
+                var rows = Find<RadGridView>(dialog, "rgvMailingLists").Rows;
+                var firstRow = rows.Single(r => (string)r.Cells["mailing list"].Value == first.Name);
+                var secondRow = rows.Single(r => (string)r.Cells["mailing list"].Value == second.Name);
+                Assert.Equal(true, firstRow.Cells["send to"].Value);
+                Assert.Equal(false, secondRow.Cells["send to"].Value);
+                firstRow.Cells["send to"].Value = false;
+                secondRow.Cells["send to"].Value = true;
+                return Click(dialog, "btnOK");
+            });
+
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.Equal(new[] { second.ID }, db.CampaignListsSelecteds.Where(s => s.CampaignID == campaign.ID).Select(s => s.MailingListID).ToArray());
+            Assert.Equal(second.Name, Find<Control>(editor, "txtMailingLists").Text);
+            editor.Dispose();
+        }
+
+        private static void Invoke(frmCampaignEditor editor, string handler) =>
+            typeof(frmCampaignEditor).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
+    }
+}
