@@ -17,6 +17,7 @@ namespace VirtualMailer.Tests
 
         public CampaignFormsTests()
         {
+            Assert.True(VirtualMailer.Helpers.MigrationLogic.CheckAndMigrate());
             first = new MailingList("First " + tag, "");
             first.Update();
             second = new MailingList("Second " + tag, "");

@@ -8,34 +8,59 @@ using Xunit;
 
 namespace VirtualMailer.Tests
 {
-    // Drives the program's modal dialogs as a user would: show() opens the first one on this thread, and a
-    // WinForms timer, ticking inside each modal loop, runs the steps in turn (a step returns true once it has
-    // acted). Whatever is still open after the time limit is closed, so a test never hangs on a dialog.
+    // Drives the program's modal dialogs as a user would: show() opens the first one on this thread, and the steps
+    // run in turn on this thread inside whichever modal loop is running (posted there every 250 ms from a
+    // background timer; a step returns true once it has acted). Whatever is still open after the time limit is
+    // closed, so a test never hangs on a dialog.
     internal static class FormDriver
     {
         internal static void Run(Action show, params Func<bool>[] steps)
         {
-            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            int next = 0;
+            int next = 0, queued = 0;
+            Exception failure = null;
             var clock = Stopwatch.StartNew();
-            using (var timer = new System.Windows.Forms.Timer { Interval = 250 })
+            SynchronizationContext previous = SynchronizationContext.Current;
+            using (var pump = new Control())
             {
-                timer.Tick += (s, e) =>
+                pump.CreateControl();
+                // Mono's WindowsFormsSynchronizationContext posts to the thread that first made one, and xunit runs
+                // tests on several threads: awaits in the forms come back to this thread through the pump instead.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new PumpContext(pump));
+                Action tick = () =>
                 {
-                    if (next < steps.Length && steps[next]()) next++;
-                    if (clock.Elapsed > TimeSpan.FromSeconds(90))
+                    queued = 0;
+                    try
                     {
-                        timer.Stop();
-                        foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+                        if (failure == null && next < steps.Length && steps[next]()) next++;
                     }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                    }
+                    if (failure != null || clock.Elapsed > TimeSpan.FromSeconds(90))
+                        foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
                 };
-                timer.Start();
-                show();
-                // Steps that act after the first dialog has returned (on a modeless form) still get their turn.
-                while (next < steps.Length && clock.Elapsed < TimeSpan.FromSeconds(90)) { Application.DoEvents(); Thread.Sleep(20); }
+                using (new System.Threading.Timer(_ => { if (Interlocked.Exchange(ref queued, 1) == 0) pump.BeginInvoke(tick); }, null, 250, 250))
+                {
+                    show();
+                    // Steps that act after the first dialog has returned (on a modeless form) still get their turn.
+                    while (failure == null && next < steps.Length && clock.Elapsed < TimeSpan.FromSeconds(90)) { Application.DoEvents(); Thread.Sleep(20); }
+                }
+                SynchronizationContext.SetSynchronizationContext(previous);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
             }
+            if (failure != null) throw new Exception("step " + next + " failed", failure);
             Assert.True(next == steps.Length, "the dialogs stopped before step " + next);
+        }
+
+        private sealed class PumpContext : SynchronizationContext
+        {
+            private readonly Control pump;
+            internal PumpContext(Control pump) { this.pump = pump; }
+            public override void Post(SendOrPostCallback d, object state) => pump.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => pump.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         internal static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);

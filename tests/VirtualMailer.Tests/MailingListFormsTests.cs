@@ -19,6 +19,11 @@ namespace VirtualMailer.Tests
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly List<int> lists = new List<int>();
 
+        public MailingListFormsTests()
+        {
+            Assert.True(VirtualMailer.Helpers.MigrationLogic.CheckAndMigrate());
+        }
+
         private MailingList NewList()
         {
             var list = new MailingList("Test list " + tag + "-" + lists.Count, "");
