@@ -22,6 +22,8 @@ namespace VirtualMailer.Tests
         public MailingListFormsTests()
         {
             Assert.True(VirtualMailer.Helpers.MigrationLogic.CheckAndMigrate());
+            // The contact editor is owned by the main window; one that a test of Program.Main closed is gone.
+            if (Program.MainForm != null && Program.MainForm.IsDisposed) Program.MainForm = null;
         }
 
         private MailingList NewList()
