@@ -233,7 +233,7 @@ namespace VirtualMailer
                                 if (isNew)
                                 {
                                     if (contact.MailingListMembers == null) contact.MailingListMembers = new HashSet<MailingListMember>();
-                                    contact.MailingListMembers.Add(new MailingListMember { MailingListID = mailingListID.Value });
+                                    contact.MailingListMembers.Add(new MailingListMember { MailingListID = mailingListID.Value, Created = DateTime.Now });
                                     result.Added++;
                                 }
                                 else
@@ -246,7 +246,7 @@ namespace VirtualMailer
                                     {
                                         // Existing contacts already have an ID, so the foreign key
                                         // is set directly.
-                                        insertsMem.Add(new MailingListMember { MailingListID = mailingListID.Value, MailingListAddressID = contact.ID });
+                                        insertsMem.Add(new MailingListMember { MailingListID = mailingListID.Value, MailingListAddressID = contact.ID, Created = DateTime.Now });
                                     }
                                     else
                                     {

@@ -18,15 +18,14 @@ namespace VirtualMailer
         private void InitializeComponent()
         {
             this.topPanel = new Telerik.WinControls.UI.RadPanel();
-            this.rgvMapping = new Telerik.WinControls.UI.RadGridView();
+            this.pnlFields = new Telerik.WinControls.UI.RadPanel();
             this.bottomPanel = new Telerik.WinControls.UI.RadPanel();
             this.lblStatus = new Telerik.WinControls.UI.RadLabel();
             this.progressBar = new Telerik.WinControls.UI.RadProgressBar();
             this.btnImport = new Telerik.WinControls.UI.RadButton();
             this.btnCancel = new Telerik.WinControls.UI.RadButton();
             ((System.ComponentModel.ISupportInitialize)(this.topPanel)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.rgvMapping)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.rgvMapping.MasterTemplate)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pnlFields)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bottomPanel)).BeginInit();
             this.bottomPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.lblStatus)).BeginInit();
@@ -46,13 +45,13 @@ namespace VirtualMailer
             this.topPanel.TabIndex = 10;
             this.topPanel.Text = "<html><b>Map Fields</b><br />&nbsp;&nbsp;&nbsp;Choose the CSV column that holds each contact field.</html>";
             // 
-            // rgvMapping
+            // pnlFields
             // 
-            this.rgvMapping.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.rgvMapping.Location = new System.Drawing.Point(0, 90);
-            this.rgvMapping.Name = "rgvMapping";
-            this.rgvMapping.Size = new System.Drawing.Size(900, 560);
-            this.rgvMapping.TabIndex = 0;
+            this.pnlFields.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlFields.Location = new System.Drawing.Point(0, 90);
+            this.pnlFields.Name = "pnlFields";
+            this.pnlFields.Size = new System.Drawing.Size(900, 476);
+            this.pnlFields.TabIndex = 0;
             // 
             // bottomPanel
             // 
@@ -61,7 +60,7 @@ namespace VirtualMailer
             this.bottomPanel.Controls.Add(this.btnImport);
             this.bottomPanel.Controls.Add(this.btnCancel);
             this.bottomPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.bottomPanel.Location = new System.Drawing.Point(0, 650);
+            this.bottomPanel.Location = new System.Drawing.Point(0, 566);
             this.bottomPanel.Name = "bottomPanel";
             this.bottomPanel.Size = new System.Drawing.Size(900, 64);
             this.bottomPanel.TabIndex = 11;
@@ -70,7 +69,7 @@ namespace VirtualMailer
             // 
             this.lblStatus.Location = new System.Drawing.Point(24, 20);
             this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new System.Drawing.Size(330, 24);
+            this.lblStatus.Size = new System.Drawing.Size(340, 24);
             this.lblStatus.TabIndex = 12;
             // 
             // progressBar
@@ -109,8 +108,8 @@ namespace VirtualMailer
             this.AutoScaleDimensions = new System.Drawing.SizeF(9F, 20F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(900, 714);
-            this.Controls.Add(this.rgvMapping);
+            this.ClientSize = new System.Drawing.Size(900, 630);
+            this.Controls.Add(this.pnlFields);
             this.Controls.Add(this.topPanel);
             this.Controls.Add(this.bottomPanel);
             this.Name = "frmImportContactsMapping";
@@ -121,8 +120,7 @@ namespace VirtualMailer
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmImportContactsMapping_FormClosing);
             this.Load += new System.EventHandler(this.frmImportContactsMapping_Load);
             ((System.ComponentModel.ISupportInitialize)(this.topPanel)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.rgvMapping.MasterTemplate)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.rgvMapping)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pnlFields)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bottomPanel)).EndInit();
             this.bottomPanel.ResumeLayout(false);
             this.bottomPanel.PerformLayout();
@@ -138,7 +136,7 @@ namespace VirtualMailer
         #endregion
 
         private Telerik.WinControls.UI.RadPanel topPanel;
-        private Telerik.WinControls.UI.RadGridView rgvMapping;
+        private Telerik.WinControls.UI.RadPanel pnlFields;
         private Telerik.WinControls.UI.RadPanel bottomPanel;
         private Telerik.WinControls.UI.RadLabel lblStatus;
         private Telerik.WinControls.UI.RadProgressBar progressBar;

@@ -22,9 +22,11 @@ namespace VirtualMailer
         internal MailingList ImportToMailingList { get; set; }
 
         private const string NotImported = "(Do not import)";
-        private const string FieldColumn = "field";
-        private const string CsvColumn = "csv column";
         private List<string> requiredFields = new List<string>();
+        /// <summary>
+        /// One drop-down per mappable field, named "cbo" + the field; its first item means "not imported".
+        /// </summary>
+        private readonly Dictionary<string, RadDropDownList> fieldLists = new Dictionary<string, RadDropDownList>();
         private bool importInProgress;
 
         public frmImportContactsMapping()
@@ -32,12 +34,11 @@ namespace VirtualMailer
             InitializeComponent();
             TelerikThemeHelper.ConfigureTopPanel(topPanel);
             TelerikThemeHelper.ConfigureBottomPanel(bottomPanel);
-            TelerikThemeHelper.ConfigureRadFormControls(this);
             progressBar.Visible = false;
         }
 
         /// <summary>
-        /// One row per mappable field, in the fields' order. Each CSV column is chosen for one field
+        /// Lists the fields in their order, in two columns. Each CSV column is chosen for one field
         /// at most: first where its name equals the field's (ignoring case, spaces and
         /// punctuation), then where one name begins with the other ("E-mail" for EmailAddress,
         /// "First Name" for First).
@@ -49,14 +50,37 @@ namespace VirtualMailer
             List<string> fields = MailingListAddressMappingFields.GetMapablePropertiesByOrder();
             List<string> columns = csvData.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
 
-            var gridHelper = new TelerikGridHelper(rgvMapping, false, true, true);
-            gridHelper.GenerateGridviewTextColumn("Field", 0, "Field");
-            gridHelper.GenerateGridviewTextColumn("Contact Field", 260, "Display");
-            gridHelper.GenerateGridviewComboColumn("CSV Column", new[] { NotImported }.Concat(columns).ToList(), -1, true);
-            rgvMapping.DataSource = fields.Select(f => new MappingRow { Field = f, Display = requiredFields.Contains(f) ? f + " (required)" : f }).ToList();
+            // Laid out in the panel as the form was scaled: two columns of label and drop-down.
+            int rows = (fields.Count + 1) / 2;
+            int columnWidth = pnlFields.ClientSize.Width / 2, rowHeight = (pnlFields.ClientSize.Height - 16) / rows;
+            for (int i = 0; i < fields.Count; i++)
+            {
+                int x = (i / rows) * columnWidth, y = 12 + (i % rows) * rowHeight;
+                var label = new RadLabel
+                {
+                    AutoSize = false,
+                    Location = new System.Drawing.Point(x, y),
+                    Size = new System.Drawing.Size(columnWidth * 9 / 20, rowHeight - 8),
+                    Text = fields[i] + (requiredFields.Contains(fields[i]) ? " *" : ""),
+                    TextAlignment = System.Drawing.ContentAlignment.MiddleRight
+                };
+                var list = new RadDropDownList
+                {
+                    DropDownStyle = RadDropDownStyle.DropDownList,
+                    Location = new System.Drawing.Point(x + columnWidth / 2, y),
+                    Name = "cbo" + fields[i],
+                    Size = new System.Drawing.Size(columnWidth * 9 / 20, rowHeight - 8)
+                };
+                list.Items.Add(new RadListDataItem(NotImported, null));
+                foreach (string column in columns)
+                    list.Items.Add(new RadListDataItem(column, column));
+                list.SelectedIndex = 0;
+                pnlFields.Controls.Add(label);
+                pnlFields.Controls.Add(list);
+                fieldLists[fields[i]] = list;
+            }
 
             var unused = new List<string>(columns);
-            var matches = new Dictionary<string, string>();
             Func<string, string, bool>[] rules =
             {
                 (field, column) => field == column,
@@ -64,21 +88,18 @@ namespace VirtualMailer
             };
             foreach (var rule in rules)
             {
-                foreach (string field in fields.Where(f => !matches.ContainsKey(f)))
+                foreach (string field in fields.Where(f => fieldLists[f].SelectedIndex == 0))
                 {
                     string match = unused.FirstOrDefault(c => rule(Normalize(field), Normalize(c)));
                     if (match != null)
                     {
-                        matches[field] = match;
+                        fieldLists[field].SelectedValue = match;
                         unused.Remove(match);
                     }
                 }
             }
-            foreach (GridViewRowInfo row in rgvMapping.Rows)
-            {
-                row.Cells[CsvColumn].Value = matches.TryGetValue((string)row.Cells[FieldColumn].Value, out string column) ? column : NotImported;
-            }
-            lblStatus.Text = $"{csvData.Rows.Count} rows to import" + (ImportToMailingList != null ? " into " + ImportToMailingList.Name : "");
+            TelerikThemeHelper.ConfigureRadFormControls(this);
+            lblStatus.Text = $"{csvData.Rows.Count} rows to import" + (ImportToMailingList != null ? " into " + ImportToMailingList.Name : "") + "; * is required.";
         }
 
         private static string Normalize(string name)
@@ -91,14 +112,7 @@ namespace VirtualMailer
         /// </summary>
         private Dictionary<string, string> GetMap()
         {
-            var map = new Dictionary<string, string>();
-            foreach (GridViewRowInfo row in rgvMapping.Rows)
-            {
-                string column = row.Cells[CsvColumn].Value as string;
-                if (!string.IsNullOrEmpty(column) && column != NotImported)
-                    map[(string)row.Cells[FieldColumn].Value] = column;
-            }
-            return map;
+            return fieldLists.Where(f => f.Value.SelectedValue != null).ToDictionary(f => f.Key, f => (string)f.Value.SelectedValue);
         }
 
         private async void btnImport_Click(object sender, EventArgs e)
@@ -112,7 +126,7 @@ namespace VirtualMailer
             }
 
             importInProgress = true;
-            rgvMapping.Enabled = false;
+            pnlFields.Enabled = false;
             btnImport.Enabled = false;
             btnCancel.Enabled = false;
             progressBar.Visible = true;
@@ -136,7 +150,7 @@ namespace VirtualMailer
             {
                 importInProgress = false;
                 Common.DisplayAndLogException(ex, "importing contacts");
-                rgvMapping.Enabled = true;
+                pnlFields.Enabled = true;
                 btnImport.Enabled = true;
                 btnCancel.Enabled = true;
                 progressBar.Visible = false;
@@ -157,10 +171,5 @@ namespace VirtualMailer
                 e.Cancel = true;
         }
 
-        private class MappingRow
-        {
-            public string Field { get; set; }
-            public string Display { get; set; }
-        }
     }
 }

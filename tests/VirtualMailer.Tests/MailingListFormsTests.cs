@@ -72,14 +72,12 @@ namespace VirtualMailer.Tests
             return path;
         }
 
-        private static void SetMapping(frmImportContactsMapping mapping, string field, string column)
-        {
-            var grid = Find<RadGridView>(mapping, "rgvMapping");
-            grid.Rows.Single(r => (string)r.Cells["field"].Value == field).Cells["csv column"].Value = column;
-        }
+        // Each contact field has its drop-down of the CSV's columns, whose first item leaves the field out.
+        private static void SetMapping(frmImportContactsMapping mapping, string field, string column) =>
+            Find<RadDropDownList>(mapping, "cbo" + field).SelectedItem = Find<RadDropDownList>(mapping, "cbo" + field).FindItemExact(column, true);
 
         private static string Mapping(frmImportContactsMapping mapping, string field) =>
-            (string)Find<RadGridView>(mapping, "rgvMapping").Rows.Single(r => (string)r.Cells["field"].Value == field).Cells["csv column"].Value;
+            Find<RadDropDownList>(mapping, "cbo" + field).SelectedItem.Text;
 
         [Fact]
         public void CsvImportMapsColumnsNeedsTheEmailFieldAndSkipsDuplicates()

@@ -18,6 +18,8 @@ namespace VirtualMailer.FormsCampaignHistory
             // Line breaks are normalised so a message stored with bare LFs shows its lines.
             txtMime.Text = (rawMime ?? "").Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
             txtMime.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9.5f);
+            // The text opens unselected, at its top.
+            ActiveControl = btnClose;
         }
 
         private void btnClose_Click(object sender, EventArgs e)

@@ -41,6 +41,9 @@ namespace VirtualMailer.FormsCampaignHistory
             messageHelper.GenerateGridviewTextColumn("Opens", 70, "Opens");
             messageHelper.GenerateGridviewTextColumn("Bounce", 140, "Bounce");
             messageHelper.GenerateGridviewTextColumn("Error", -1, "ErrorMessage");
+            // Dates show with their time, as a pass can run more than once a day.
+            rgvPasses.Columns["started"].FormatString = rgvPasses.Columns["finished"].FormatString = "{0:g}";
+            rgvMessages.Columns["sent on"].FormatString = rgvMessages.Columns["opened on"].FormatString = "{0:g}";
         }
 
         private void frmCampaignHistory_Load(object sender, EventArgs e)
@@ -82,7 +85,8 @@ namespace VirtualMailer.FormsCampaignHistory
 
         private void LoadMessages()
         {
-            var pass = rgvPasses.CurrentRow?.DataBoundItem as PassRow ?? rgvPasses.SelectedRows.FirstOrDefault()?.DataBoundItem as PassRow;
+            // Until a pass is picked, the newest one is shown.
+            var pass = (rgvPasses.SelectedRows.FirstOrDefault() ?? rgvPasses.CurrentRow ?? rgvPasses.Rows.FirstOrDefault())?.DataBoundItem as PassRow;
             if (pass == null)
             {
                 rgvMessages.DataSource = new List<MessageRow>();
