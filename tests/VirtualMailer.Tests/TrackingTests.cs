@@ -90,5 +90,47 @@ namespace VirtualMailer.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        // Deploying the scripts from the account editor: the unsubscribe script goes to FTPWebRoot under the
+        // account's name for it, the pixel script only where the licence allows open tracking (Basic doesn't);
+        // a second deployment finds the file there and leaves it when the user declines to overwrite it.
+        [Fact]
+        public void DeployUploadsTheUnsubscribeScriptAloneOnBasicAndAsksBeforeOverwriting()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "vm-deploy-" + Guid.NewGuid().ToString("N")), www = Path.Combine(root, "www");
+            Directory.CreateDirectory(www);
+            int ftpPort = MailServers.FreePort();
+            var ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -w -i 127.0.0.1 -p {ftpPort} -d \"{root}\"") { UseShellExecute = false, RedirectStandardError = true });
+            try
+            {
+                MailServers.WaitForPort(ftpPort);
+                var account = new MailAccount(DateTime.Now)
+                {
+                    AccountName = "Deploy", FTPHost = "127.0.0.1", FTPPort = ftpPort, FTPUser = "anonymous",
+                    FTPProtocol = (int)TrackingTransferProtocol.Ftp, FTPWebRoot = "/www", UnsubscribeScriptName = "leave.php"
+                };
+                bool deployPixelTrackingScript = Licensing.LicenseManager.CurrentPolicy.AllowTrackOpenRates;
+
+                TrackingDeployResult result = TrackingDeployer.DeployScript(account, null, deployPixelTrackingScript);
+
+                Assert.True(result.Success, result.Message);
+                Assert.Equal((1, 1), (result.SuccessCount, result.TotalCount));
+                Assert.Equal("leave.php", Path.GetFileName(Directory.GetFiles(www).Single()));
+                string local = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Additional Resources", "unsubscribe.php");
+                Assert.Equal(File.ReadAllText(local), File.ReadAllText(Path.Combine(www, "leave.php")));
+
+                string asked = null;
+                result = TrackingDeployer.DeployScript(account, question => { asked = question; return false; }, deployPixelTrackingScript);
+                Assert.False(result.Success);
+                Assert.Equal("The file '/www/leave.php' already exists on the server. Overwrite it?", asked);
+                Assert.Contains("X leave.php: Cancelled by user", result.Message);
+            }
+            finally
+            {
+                ftp.Kill();
+                ftp.WaitForExit(10000);
+                Directory.Delete(root, true);
+            }
+        }
     }
 }
