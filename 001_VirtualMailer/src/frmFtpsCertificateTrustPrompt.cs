@@ -20,8 +20,7 @@ namespace VirtualMailer
             InitializeComponent();
             TelerikThemeHelper.ConfigureRadFormControls(this);
 
-            lblMessage.Text = "The certificate of " + promptInfo.Host + ":" + promptInfo.Port + " is issued to " + promptInfo.PrimaryCertificateName +
-                ", which does not match the FTP host. Continue only if you know this server.";
+            lblMessage.Text = "The certificate does not name " + promptInfo.Host + ". Continue only if you know this server.";
             txtDetails.Text =
                 "Host: " + promptInfo.Host + ":" + promptInfo.Port + Environment.NewLine +
                 "Certificate names: " + promptInfo.CertificateNamesDisplay + Environment.NewLine +
