@@ -138,40 +138,9 @@ namespace Telerik.WinControls.UI
     {
     }
 
-    public class RadCommandBarBaseItemCollection : Collection<RadCommandBarBaseItem>
+    public class RadCommandBarBaseItemCollection : RadElementOwnerCollection<RadCommandBarBaseItem>
     {
-        private readonly CommandBarStripElement owner;
-
-        internal RadCommandBarBaseItemCollection(CommandBarStripElement owner) { this.owner = owner; }
-
-        public void AddRange(params RadCommandBarBaseItem[] items)
-        {
-            foreach (var item in items) Add(item);
-        }
-
-        protected override void InsertItem(int index, RadCommandBarBaseItem item)
-        {
-            base.InsertItem(index, item);
-            owner.Children.Add(item);
-        }
-
-        protected override void SetItem(int index, RadCommandBarBaseItem item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            owner.Children.Remove(this[index]);
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (var item in this) owner.Children.Remove(item);
-            base.ClearItems();
-        }
+        internal RadCommandBarBaseItemCollection(CommandBarStripElement owner) : base(owner) { }
     }
 
     /// <summary>A strip of items laid out left to right. Its grip and overflow button are not drawn by this stand-in.</summary>
@@ -190,40 +159,9 @@ namespace Telerik.WinControls.UI
         public string DisplayName { get; set; }
     }
 
-    public class CommandBarStripElementCollection : Collection<CommandBarStripElement>
+    public class CommandBarStripElementCollection : RadElementOwnerCollection<CommandBarStripElement>
     {
-        private readonly CommandBarRowElement owner;
-
-        internal CommandBarStripElementCollection(CommandBarRowElement owner) { this.owner = owner; }
-
-        public void AddRange(params CommandBarStripElement[] strips)
-        {
-            foreach (var strip in strips) Add(strip);
-        }
-
-        protected override void InsertItem(int index, CommandBarStripElement item)
-        {
-            base.InsertItem(index, item);
-            owner.Children.Insert(index, item);
-        }
-
-        protected override void SetItem(int index, CommandBarStripElement item)
-        {
-            owner.Children[index] = item;
-            base.SetItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            owner.Children.Remove(this[index]);
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            owner.Children.Clear();
-            base.ClearItems();
-        }
+        internal CommandBarStripElementCollection(CommandBarRowElement owner) : base(owner) { }
     }
 
     /// <summary>A row of strips, laid out left to right.</summary>
@@ -237,40 +175,9 @@ namespace Telerik.WinControls.UI
         public CommandBarStripElementCollection Strips { get; }
     }
 
-    public class CommandBarRowElementCollection : Collection<CommandBarRowElement>
+    public class CommandBarRowElementCollection : RadElementOwnerCollection<CommandBarRowElement>
     {
-        private readonly RadElement owner;
-
-        internal CommandBarRowElementCollection(RadElement owner) { this.owner = owner; }
-
-        public void AddRange(params CommandBarRowElement[] rows)
-        {
-            foreach (var row in rows) Add(row);
-        }
-
-        protected override void InsertItem(int index, CommandBarRowElement item)
-        {
-            base.InsertItem(index, item);
-            owner.Children.Insert(index, item);
-        }
-
-        protected override void SetItem(int index, CommandBarRowElement item)
-        {
-            owner.Children[index] = item;
-            base.SetItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            owner.Children.Remove(this[index]);
-            base.RemoveItem(index);
-        }
-
-        protected override void ClearItems()
-        {
-            owner.Children.Clear();
-            base.ClearItems();
-        }
+        internal CommandBarRowElementCollection(RadElement owner) : base(owner) { }
     }
 
     public class RadCommandBarElement : LightVisualElement

@@ -39,6 +39,51 @@ namespace Telerik.WinControls
         public override string ToString() => Name;
     }
 
+    /// <summary>Items owned by an element: each added item becomes a child of that element (the owner lays them out
+    /// in the collection's order).</summary>
+    public class RadElementOwnerCollection<T> : Collection<T> where T : RadElement
+    {
+        private readonly RadElement owner;
+
+        internal RadElementOwnerCollection(RadElement owner) { this.owner = owner; }
+
+        internal event EventHandler Changed;
+
+        public void AddRange(params T[] items)
+        {
+            foreach (var item in items) Add(item);
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            owner.Children.Add(item);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            owner.Children.Remove(this[index]);
+            base.SetItem(index, item);
+            owner.Children.Add(item);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            owner.Children.Remove(this[index]);
+            base.RemoveItem(index);
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this) owner.Children.Remove(item);
+            base.ClearItems();
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
     public class RadElementCollection : Collection<RadElement>
     {
         private readonly RadElement owner;

@@ -8,48 +8,9 @@ using System.Windows.Forms;
 
 namespace Telerik.WinControls
 {
-    /// <summary>Items owned by an element: each added item becomes a child of that element.</summary>
-    public class RadItemOwnerCollection : Collection<RadItem>
+    public class RadItemOwnerCollection : RadElementOwnerCollection<RadItem>
     {
-        private readonly RadElement owner;
-
-        internal RadItemOwnerCollection(RadElement owner) { this.owner = owner; }
-
-        internal event EventHandler Changed;
-
-        public void AddRange(params RadItem[] items)
-        {
-            foreach (var item in items) Add(item);
-        }
-
-        protected override void InsertItem(int index, RadItem item)
-        {
-            base.InsertItem(index, item);
-            owner.Children.Add(item);
-            Changed?.Invoke(this, EventArgs.Empty);
-        }
-
-        protected override void SetItem(int index, RadItem item)
-        {
-            owner.Children.Remove(this[index]);
-            base.SetItem(index, item);
-            owner.Children.Add(item);
-            Changed?.Invoke(this, EventArgs.Empty);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            owner.Children.Remove(this[index]);
-            base.RemoveItem(index);
-            Changed?.Invoke(this, EventArgs.Empty);
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (var item in this) owner.Children.Remove(item);
-            base.ClearItems();
-            Changed?.Invoke(this, EventArgs.Empty);
-        }
+        internal RadItemOwnerCollection(RadElement owner) : base(owner) { }
     }
 }
 
