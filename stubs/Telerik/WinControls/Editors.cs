@@ -64,6 +64,13 @@ namespace Telerik.WinControls.UI
             SyncForeColor();
         }
 
+        /// <summary>The control's font goes to the editor, also once the editor holds a font of its own.</summary>
+        protected override void OnFontChanged(EventArgs e)
+        {
+            if (Hosted != null && !Element.IsLocalValue(VisualElement.FontProperty)) Hosted.Font = Font;
+            base.OnFontChanged(e);
+        }
+
         /// <summary>The editor's text takes the control's colour, readable on the editor's background.</summary>
         private void SyncForeColor()
         {
