@@ -55,6 +55,20 @@ namespace MailBee
             client.Connect(host, port, mode == SslStartupMode.OnConnect ? SecureSocketOptions.SslOnConnect
                 : mode == SslStartupMode.UseStartTls ? SecureSocketOptions.StartTls : SecureSocketOptions.None);
         }
+
+        /// <summary>False when the server refuses the login.</summary>
+        internal static bool Login(MailService client, string accountName, string password)
+        {
+            try
+            {
+                client.Authenticate(accountName ?? "", password ?? "");
+                return true;
+            }
+            catch (MailKit.Security.AuthenticationException)
+            {
+                return false;
+            }
+        }
     }
 }
 

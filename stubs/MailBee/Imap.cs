@@ -8,7 +8,6 @@ using MailBee.Security;
 using MailKit;
 using MailKit.Net.Imap;
 using MailKit.Net.Pop3;
-using MailKit.Security;
 
 namespace MailBee.ImapMail
 {
@@ -36,19 +35,7 @@ namespace MailBee.ImapMail
             return true;
         }
 
-        /// <summary>False when the server refuses the login.</summary>
-        public bool Login(string accountName, string password)
-        {
-            try
-            {
-                client.Authenticate(accountName ?? "", password ?? "");
-                return true;
-            }
-            catch (AuthenticationException)
-            {
-                return false;
-            }
-        }
+        public bool Login(string accountName, string password) => Connection.Login(client, accountName, password);
 
         /// <summary>Opens the folder read-write; false when it does not exist.</summary>
         public bool SelectFolder(string folderName)
@@ -147,19 +134,7 @@ namespace MailBee.Pop3Mail
             return true;
         }
 
-        /// <summary>False when the server refuses the login.</summary>
-        public bool Login(string accountName, string password)
-        {
-            try
-            {
-                client.Authenticate(accountName ?? "", password ?? "");
-                return true;
-            }
-            catch (AuthenticationException)
-            {
-                return false;
-            }
-        }
+        public bool Login(string accountName, string password) => Connection.Login(client, accountName, password);
 
         /// <summary>The UIDL of a message, or null when the server has no UIDL.</summary>
         public string GetMessageUidFromIndex(int index) =>
