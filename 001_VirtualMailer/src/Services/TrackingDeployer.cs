@@ -201,9 +201,10 @@ namespace VirtualMailer.Services
 
         private static Exception TranslateDeploymentError(Exception ex, string protocol)
         {
-            if (ex is FtpsCertificateNameMismatchException)
+            // Mono's TLS wraps an exception thrown from the certificate callback in an AuthenticationException.
+            if (ex.GetBaseException() is FtpsCertificateNameMismatchException certificateError)
             {
-                return ex;
+                return certificateError;
             }
 
             string msg = ex.Message;
