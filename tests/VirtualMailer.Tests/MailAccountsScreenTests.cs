@@ -8,7 +8,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Mail Accounts screen (jobs 8 and 9) on the Basic tier an unlicensed install gets.
+    // The Mail Accounts screen (jobs 8, 9 and 12) on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class MailAccountsScreenTests : FreshDatabase
     {
@@ -64,6 +64,44 @@ namespace VirtualMailer.Tests
                 Assert.Equal("Head office", grid.Rows.Single().Cells["Account Name"].Value);
                 using (var db = new ZenvaNoMailerEntities())
                     Assert.Equal("Head office", db.MailAccounts.Single().AccountName);
+            }
+        }
+
+        // The bounce mailbox dialog writes into the editor's account, which the editor's OK stores; OK stays off
+        // while polling is on and a required field is empty, and choosing POP3 gives its port.
+        [Fact]
+        public void BounceMailboxSettingsAreSavedIntoTheEditedAccountAndStoredWithIt()
+        {
+            using (var screen = ShowScreen())
+            {
+                Find<RadButton>(screen, "btnNew").PerformClick();
+                var editor = Open<frmSendAccountEditor>();
+                Find<Control>(editor, "txtAccountName").Text = "Office";
+                Find<Control>(editor, "txtSMTPServer").Text = "smtp.test.example";
+                Find<Control>(editor, "txtSMTPAuthUser").Text = "ann";
+                Find<Control>(editor, "txtSMTPAuthPassword").Text = "secret";
+                Run(() => Find<RadButton>(editor, "btnBounceSettings").PerformClick(), () =>
+                {
+                    var dialog = Open<frmSendAccountBounceSettings>();
+                    if (dialog == null) return false;
+                    Find<RadCheckBox>(dialog, "chkBounceProcessingEnabled").Checked = true;
+                    Find<Control>(dialog, "txtReturnPathAddress").Text = "returns@test.example";
+                    Find<RadDropDownList>(dialog, "cboBounceProtocol").SelectedIndex = 1;
+                    Find<Control>(dialog, "txtBounceServer").Text = "pop.test.example";
+                    Find<Control>(dialog, "txtBounceUser").Text = "bounces";
+                    Assert.False(Find<RadButton>(dialog, "btnOK").Enabled);
+                    Find<Control>(dialog, "txtBouncePassword").Text = "secret";
+                    Assert.Equal("995", Find<Control>(dialog, "txtBouncePort").Text);
+                    return Click(dialog, "btnOK");
+                });
+                Find<RadButton>(editor, "btnOK").PerformClick();
+            }
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                var account = db.MailAccounts.Single();
+                Assert.Equal((true, "returns@test.example", BounceMailboxProtocol.Pop3, "pop.test.example", 995, "bounces", "INBOX"),
+                    (account.BounceProcessingEnabled, account.ReturnPathAddress, account.BounceProtocolType, account.BounceServer, account.BouncePort, account.BounceUser, account.BounceFolder));
+                Assert.Equal("secret", Helpers.Encryption.Decrypt(account.BouncePassword));
             }
         }
 
