@@ -14,6 +14,7 @@ namespace VirtualMailer.Tests
         private readonly frmMain mainForm = Program.MainForm;
         private readonly frmMainMailAccounts mailAccounts = Program.MainMailAccounts;
         private readonly frmMainMailingLists mailingLists = Program.MainMailingLists;
+        private readonly frmMainCampaigns campaigns = Program.MainCampaignAccounts;
 
         protected FreshDatabase()
         {
@@ -28,6 +29,7 @@ namespace VirtualMailer.Tests
             Program.MainForm = mainForm;
             Program.MainMailAccounts = mailAccounts;
             Program.MainMailingLists = mailingLists;
+            Program.MainCampaignAccounts = campaigns;
             File.Delete(Database);
             if (File.Exists(Database + ".aside")) File.Move(Database + ".aside", Database);
         }

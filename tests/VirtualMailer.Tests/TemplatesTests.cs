@@ -44,7 +44,7 @@ namespace VirtualMailer.Tests
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
 
         // A click on the tile, as the list view selects it.
-        private static void ClickTile(RadListView list, ListViewDataItem item)
+        internal static void ClickTile(RadListView list, ListViewDataItem item)
         {
             var tile = (RadElement)typeof(ListViewDataItem).GetProperty("VisualItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
             Point centre = new Point(tile.Bounds.X + tile.Bounds.Width / 2, tile.Bounds.Y + tile.Bounds.Height / 2);
