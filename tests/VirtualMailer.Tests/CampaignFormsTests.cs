@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -68,6 +69,35 @@ namespace VirtualMailer.Tests
                 Assert.Equal(new[] { second.ID }, db.CampaignListsSelecteds.Where(s => s.CampaignID == campaign.ID).Select(s => s.MailingListID).ToArray());
             Assert.Equal(second.Name, Find<Control>(editor, "txtMailingLists").Text);
             editor.Dispose();
+        }
+
+        // Basic allows one attachment a campaign: a second file is refused; the attachments list's Remove deletes one.
+        [Fact]
+        public void AFileIsAttachedASecondIsRefusedAndRemoveDeletesIt()
+        {
+            string terms = Path.Combine(Path.GetTempPath(), "terms-" + tag + ".pdf"), prices = Path.Combine(Path.GetTempPath(), "prices-" + tag + ".pdf");
+            File.WriteAllText(terms, "terms");
+            File.WriteAllText(prices, "prices");
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            var list = Find<RadMultiColumnComboBox>(editor, "comboFileAttachments").EditorControl;
+
+            Run(() => Invoke(editor, "btnAttachFile_Click"), () => ChooseFile(terms));
+            Assert.Equal("terms-" + tag + ".pdf (5 B)", list.Rows.Single().Cells["File"].Value);
+            Run(() => Invoke(editor, "btnAttachFile_Click"), () => ChooseFile(prices), () => Answer(DialogResult.No));
+            Assert.Contains("allows up to 1 Attachments per Campaign", MessageText);
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.Equal(new[] { terms }, db.FileAttachments.Where(a => a.CampaignID == campaign.ID).Select(a => a.Path));
+
+            var view = list.Controls.OfType<DataGridView>().Single();
+            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new DataGridViewCellEventArgs(list.Columns.ToList().IndexOf(list.Columns["Remove"]), 0) });
+            Assert.Empty(list.Rows);
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.Empty(db.FileAttachments.Where(a => a.CampaignID == campaign.ID));
+            editor.Dispose();
+            File.Delete(terms);
+            File.Delete(prices);
         }
 
         private static void Invoke(frmCampaignEditor editor, string handler) =>

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Telerik.WinControls;
@@ -73,6 +74,19 @@ namespace VirtualMailer.Tests
             if (form == null) return false;
             var control = Find<Control>(form, button);
             form.BeginInvoke(new Action(() => ((IButtonControl)control).PerformClick()));
+            return true;
+        }
+
+        // Picks a file in the open file dialog as a user types its path and clicks Open (Mono's dialog is a form of
+        // its own, owned by the OpenFileDialog).
+        internal static bool ChooseFile(string path)
+        {
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+            if (form == null) return false;
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            object dialog = form.GetType().GetField("owner", flags).GetValue(form);
+            ((Control)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+            form.BeginInvoke(new Action(((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick));
             return true;
         }
 
