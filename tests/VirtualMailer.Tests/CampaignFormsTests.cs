@@ -100,6 +100,28 @@ namespace VirtualMailer.Tests
             File.Delete(prices);
         }
 
+        // On Basic, turning recurrence on shows the limitation, then the editor; what it sets is undone and saved so.
+        [Fact]
+        public void OnBasicTheRecurrenceEditorOpensButItsScheduleIsNotKept()
+        {
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            var toggle = (CommandBarToggleButton)typeof(frmCampaignEditor).GetField("cmdRecurrence", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+
+            Run(() => toggle.ToggleState = Telerik.WinControls.Enumerations.ToggleState.On, () => Answer(DialogResult.OK), () =>
+            {
+                var recurrence = Open<frmCampaignRecurrence>();
+                if (recurrence == null) return false;
+                Find<RadRadioButton>(recurrence, "radioRecurrenceDaily").IsChecked = true;
+                return Click(recurrence, "btnOK");
+            });
+            Assert.Contains("The Campaign Recurrence feature is not fully available", MessageText);
+            Assert.Equal(Telerik.WinControls.Enumerations.ToggleState.Off, toggle.ToggleState);
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.Equal(-1, db.Campaigns.Find(campaign.ID).RecurValue);
+            editor.Dispose();
+        }
+
         private static void Invoke(frmCampaignEditor editor, string handler) =>
             typeof(frmCampaignEditor).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
     }
