@@ -122,6 +122,35 @@ namespace VirtualMailer.Tests
             editor.Dispose();
         }
 
+        // The advanced settings are written onto the campaign, which Save stores; Basic refuses to drop the tagline.
+        [Fact]
+        public void AdvancedSettingsAreSavedWithTheCampaignButBasicKeepsTheTagline()
+        {
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            var button = (CommandBarButton)typeof(frmCampaignEditor).GetField("cmdAdvancedSettings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+
+            Run(button.PerformClick, () =>
+            {
+                var settings = Open<frmCampaignAdvancedSettings>();
+                if (settings == null) return false;
+                Find<RadCheckBox>(settings, "chkReadReceipt").Checked = true;
+                Find<Control>(settings, "txtUnsubscribePrefix").Text = "Had enough?";
+                // Posted, so the warning it brings opens outside this step.
+                settings.BeginInvoke(new Action(() => Find<RadCheckBox>(settings, "chkCreatedByTagline").Checked = false));
+                return true;
+            }, () => Answer(DialogResult.OK), () => Click(Open<frmCampaignAdvancedSettings>(), "btnOK"));
+            Assert.Contains("Removing the 'Created By Virtual Mailer' tagline requires a Professional license", MessageText);
+            Invoke(editor, "btnSave_Click");
+
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                var saved = db.Campaigns.Find(campaign.ID);
+                Assert.Equal((true, false, "Had enough?", true), (saved.MessageRequestReadReceipt, saved.MessageRequestDeliveryReceipt, saved.UnsubscribePrefixText, saved.CreatedByTaglineEnabled));
+            }
+            editor.Dispose();
+        }
+
         private static void Invoke(frmCampaignEditor editor, string handler) =>
             typeof(frmCampaignEditor).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
     }
