@@ -58,8 +58,8 @@ namespace Telerik.WinControls.UI
         private int WidthOf(RadItem item)
         {
             if (!item.AutoSize) return item.Size.Width;
-            var font = item.Font ?? Font;
-            return TextRenderer.MeasureText(HtmlText.Parse(item.Text ?? "", font, ForeColor).Text, font).Width + 8;
+            var html = HtmlText.Parse(item.Text ?? "", item.Font ?? Font, ForeColor);
+            return TextRenderer.MeasureText(html.Text, html.Font).Width + 8;
         }
 
         private void ArrangeItems()
