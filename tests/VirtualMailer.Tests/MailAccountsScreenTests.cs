@@ -28,18 +28,25 @@ namespace VirtualMailer.Tests
             return screen;
         }
 
+        // New on the screen, with the editor filled in as a user would for the account "Office".
+        private static frmSendAccountEditor NewOfficeAccount(frmMainMailAccounts screen)
+        {
+            Find<RadButton>(screen, "btnNew").PerformClick();
+            var editor = Open<frmSendAccountEditor>();
+            Find<Control>(editor, "txtAccountName").Text = "Office";
+            Find<Control>(editor, "txtSMTPServer").Text = "smtp.test.example";
+            Find<Control>(editor, "txtSMTPAuthUser").Text = "ann";
+            Find<Control>(editor, "txtSMTPAuthPassword").Text = "secret";
+            return editor;
+        }
+
         [Fact]
         public void NewAccountJoinsTheGridASecondIsRefusedAndEditingUpdatesItsRow()
         {
             using (var screen = ShowScreen())
             {
                 var grid = Find<RadGridView>(screen, "rgvMailAccounts");
-                Find<RadButton>(screen, "btnNew").PerformClick();
-                var editor = Open<frmSendAccountEditor>();
-                Find<Control>(editor, "txtAccountName").Text = "Office";
-                Find<Control>(editor, "txtSMTPServer").Text = "smtp.test.example";
-                Find<Control>(editor, "txtSMTPAuthUser").Text = "ann";
-                Find<Control>(editor, "txtSMTPAuthPassword").Text = "secret";
+                var editor = NewOfficeAccount(screen);
                 Find<RadButton>(editor, "btnOK").PerformClick();
 
                 Assert.False(editor.Visible);
@@ -74,12 +81,7 @@ namespace VirtualMailer.Tests
         {
             using (var screen = ShowScreen())
             {
-                Find<RadButton>(screen, "btnNew").PerformClick();
-                var editor = Open<frmSendAccountEditor>();
-                Find<Control>(editor, "txtAccountName").Text = "Office";
-                Find<Control>(editor, "txtSMTPServer").Text = "smtp.test.example";
-                Find<Control>(editor, "txtSMTPAuthUser").Text = "ann";
-                Find<Control>(editor, "txtSMTPAuthPassword").Text = "secret";
+                var editor = NewOfficeAccount(screen);
                 Run(() => Find<RadButton>(editor, "btnBounceSettings").PerformClick(), () =>
                 {
                     var dialog = Open<frmSendAccountBounceSettings>();
