@@ -77,7 +77,8 @@ namespace Telerik.WinControls.UI
                 dataSource = value;
                 boundList = value == null ? null : ListBindingHelper.GetList(value) as IBindingList;
                 if (boundList != null) boundList.ListChanged += BoundListChanged;
-                if (AutoGenerateColumns && value != null) GenerateColumns();
+                // The columns are made again for the new items, when the rows are filled.
+                if (AutoGenerateColumns && value != null) Columns.Clear();
                 FillFromDataSource();
             }
         }
@@ -187,8 +188,6 @@ namespace Telerik.WinControls.UI
 
         private void GenerateColumns()
         {
-            itemProperties = ListBindingHelper.GetListItemProperties(dataSource);
-            Columns.Clear();
             foreach (PropertyDescriptor property in itemProperties)
             {
                 var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
