@@ -79,6 +79,7 @@ namespace VirtualMailer
             // The record count follows the filter, so it must be recalculated whenever the filter
             // changes.
             this.rgvMailAccounts.FilterChanged += rgvMailAccounts_FilterChanged;
+            this.rgvMailAccounts.SelectionChanged += (s, e) => SetControlState();
 
             PopulateMailAccountGrid();
             #endregion
@@ -213,10 +214,7 @@ namespace VirtualMailer
 
         private void SetControlState()
         {
-            if (rgvMailAccounts.SelectedRows.Count == 0)
-            {
-                btnDelete.Enabled = false;
-            }
+            btnDelete.Enabled = rgvMailAccounts.SelectedRows.Count > 0;
         }
 
         #endregion

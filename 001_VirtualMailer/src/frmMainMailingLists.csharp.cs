@@ -60,6 +60,7 @@ public class frmMainMailingLists : RadForm
 		btnFilter.ToggleStateChanged += btnFilter_ToggleStateChanged;
 		btnDelete.Click += BtnDelete_Click;
 		MailListGrid.CellDoubleClick += rgvMailingLists_CellDoubleClick;
+		MailListGrid.SelectionChanged += (s, e) => SetControlState();
 	}
 
 	private void frmMainMailingLists_Load(object sender, EventArgs e)
@@ -235,10 +236,7 @@ public class frmMainMailingLists : RadForm
 
 	private void SetControlState()
 	{
-		if (MailListGrid.SelectedRows.Count == 0)
-		{
-			btnDelete.Enabled = false;
-		}
+		btnDelete.Enabled = MailListGrid.SelectedRows.Count > 0;
 	}
 
 	private void rgvMailingLists_CellDoubleClick(object sender, GridViewCellEventArgs e)

@@ -41,7 +41,7 @@ namespace VirtualMailer.Tests
         }
 
         [Fact]
-        public void NewAccountJoinsTheGridASecondIsRefusedAndEditingUpdatesItsRow()
+        public void NewAccountJoinsTheGridASecondIsRefusedEditingUpdatesItsRowAndDeleteRemovesIt()
         {
             using (var screen = ShowScreen())
             {
@@ -71,6 +71,13 @@ namespace VirtualMailer.Tests
                 Assert.Equal("Head office", grid.Rows.Single().Cells["Account Name"].Value);
                 using (var db = new ZenvaNoMailerEntities())
                     Assert.Equal("Head office", db.MailAccounts.Single().AccountName);
+
+                // The screen opened empty; Delete follows the selection, so the new row can be deleted.
+                var delete = Find<RadButton>(screen, "btnDelete");
+                Assert.True(delete.Enabled);
+                Run(() => delete.PerformClick(), () => Answer(DialogResult.Yes));
+                Assert.Empty(grid.Rows);
+                Assert.False(delete.Enabled);
             }
         }
 

@@ -11,10 +11,29 @@ namespace VirtualMailer.Tests
     [Collection("Database file")]
     public class MailingListsScreenTests : FreshDatabase
     {
+        private static frmMainMailingLists ShowScreen()
+        {
+            var screen = new frmMainMailingLists();
+            Program.MainMailingLists = screen;
+            screen.Show();
+            return screen;
+        }
+
+        // New on the screen, with the list "Customers" named and described as a user would; its editor opens.
+        private static void NewCustomersList(frmMainMailingLists screen) =>
+            Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () =>
+            {
+                var properties = Open<frmItemProperties>();
+                if (properties == null) return false;
+                Find<Control>(properties, "txtName").Text = "Customers";
+                Find<Control>(properties, "txtDescription").Text = "Regulars";
+                return Click(properties, "btnOK");
+            });
+
         [Fact]
         public void NewListIsSavedAndOpensItsEditorAFourthIsRefusedAndDeleteSparesListsInUse()
         {
-            // The screen loads with lists (its Delete button is enabled only when the grid has a row at load).
+            // The screen loads with lists, one of them used by a campaign.
             using (var db = new ZenvaNoMailerEntities())
             {
                 var inUse = db.MailingLists.Add(new MailingList("Partners", ""));
@@ -23,20 +42,11 @@ namespace VirtualMailer.Tests
                 db.SaveChanges();
             }
 
-            using (var screen = new frmMainMailingLists())
+            using (var screen = ShowScreen())
             {
-                Program.MainMailingLists = screen;
-                screen.Show();
                 var grid = Find<RadGridView>(screen, "MailListGrid");
 
-                Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () =>
-                {
-                    var properties = Open<frmItemProperties>();
-                    if (properties == null) return false;
-                    Find<Control>(properties, "txtName").Text = "Customers";
-                    Find<Control>(properties, "txtDescription").Text = "Regulars";
-                    return Click(properties, "btnOK");
-                });
+                NewCustomersList(screen);
 
                 var editor = Open<frmMailListEditor>();
                 Assert.Equal(("Customers", "Regulars"), (editor.EditList.Name, editor.EditList.Description));
@@ -71,6 +81,23 @@ namespace VirtualMailer.Tests
                 Assert.Empty(db.MailingListMembers);
                 Assert.Single(db.MailingListAddresses);
             }
+        }
+
+        [Fact]
+        public void TheFirstListMadeOnAnEmptyScreenIsDeletedThroughDeleteWhichIsGreyOnceTheGridIsEmpty()
+        {
+            using (var screen = ShowScreen())
+            {
+                NewCustomersList(screen);
+                Open<frmMailListEditor>().Close();
+                var delete = Find<RadButton>(screen, "btnDelete");
+                Assert.True(delete.Enabled);
+                Run(() => delete.PerformClick(), () => Answer(DialogResult.Yes));
+                Assert.Empty(Find<RadGridView>(screen, "MailListGrid").Rows);
+                Assert.False(delete.Enabled);
+            }
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.Empty(db.MailingLists);
         }
     }
 }
