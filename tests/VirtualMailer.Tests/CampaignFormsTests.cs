@@ -151,6 +151,41 @@ namespace VirtualMailer.Tests
             editor.Dispose();
         }
 
+        // Deleting the campaign's account refills the open editor's list (as MailAccount.DeleteMailAccount does) without it.
+        [Fact]
+        public void TheOpenEditorsAccountListDropsADeletedAccount()
+        {
+            MailAccount kept, deleted;
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                kept = db.MailAccounts.Add(new MailAccount(DateTime.Now) { AccountName = "Kept " + tag });
+                deleted = db.MailAccounts.Add(new MailAccount(DateTime.Now) { AccountName = "Deleted " + tag });
+                db.Campaigns.Find(campaign.ID).MailAccount = deleted;
+                db.SaveChanges();
+            }
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            var accounts = Find<RadDropDownList>(editor, "cboMailAccount");
+            Assert.Equal(deleted.ID, accounts.SelectedValue);
+
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                db.Campaigns.Find(campaign.ID).MailAccountID = null;
+                db.MailAccounts.Remove(db.MailAccounts.Find(deleted.ID));
+                db.SaveChanges();
+            }
+            editor.PopulateMailAccounts();
+            Assert.Contains(kept.ID, accounts.Items.Select(i => i.Value));
+            Assert.DoesNotContain(deleted.ID, accounts.Items.Select(i => i.Value));
+            Assert.Same(accounts.Items[0], accounts.SelectedItem);
+            editor.Dispose();
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                db.MailAccounts.Remove(db.MailAccounts.Find(kept.ID));
+                db.SaveChanges();
+            }
+        }
+
         private static void Invoke(frmCampaignEditor editor, string handler) =>
             typeof(frmCampaignEditor).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
     }

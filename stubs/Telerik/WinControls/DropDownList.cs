@@ -124,7 +124,7 @@ namespace Telerik.WinControls.UI
         private void RebuildCombo()
         {
             if (rebuilding) return;
-            var selected = SelectedItem;
+            var selected = combo.SelectedItem as RadListDataItem;
             combo.BeginUpdate();
             combo.Items.Clear();
             foreach (var item in Items) combo.Items.Add(item);
