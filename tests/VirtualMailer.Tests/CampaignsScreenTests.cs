@@ -87,14 +87,7 @@ namespace VirtualMailer.Tests
                     db.SaveChanges();
                 }
 
-                Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () =>
-                {
-                    var properties = Open<frmItemProperties>();
-                    if (properties == null) return false;
-                    Find<Control>(properties, "txtName").Text = "Spring";
-                    Find<Control>(properties, "txtDescription").Text = "Spring offers";
-                    return Click(properties, "btnOK");
-                }, () =>
+                Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () => FillItemProperties("Spring", "Spring offers"), () =>
                 {
                     var select = Open<frmTemplateSelect>();
                     if (select == null) return false;

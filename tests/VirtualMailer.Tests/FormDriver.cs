@@ -77,6 +77,16 @@ namespace VirtualMailer.Tests
             return true;
         }
 
+        // Names and describes the new item in the open properties dialog (frmItemProperties) and clicks OK.
+        internal static bool FillItemProperties(string name, string description)
+        {
+            var properties = Open<frmItemProperties>();
+            if (properties == null) return false;
+            Find<Control>(properties, "txtName").Text = name;
+            Find<Control>(properties, "txtDescription").Text = description;
+            return Click(properties, "btnOK");
+        }
+
         // Picks a file in the open file dialog as a user types its path and clicks Open (Mono's dialog is a form of
         // its own, owned by the OpenFileDialog).
         internal static bool ChooseFile(string path)

@@ -21,14 +21,7 @@ namespace VirtualMailer.Tests
 
         // New on the screen, with the list "Customers" named and described as a user would; its editor opens.
         private static void NewCustomersList(frmMainMailingLists screen) =>
-            Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () =>
-            {
-                var properties = Open<frmItemProperties>();
-                if (properties == null) return false;
-                Find<Control>(properties, "txtName").Text = "Customers";
-                Find<Control>(properties, "txtDescription").Text = "Regulars";
-                return Click(properties, "btnOK");
-            });
+            Run(() => Find<RadButton>(screen, "btnNew").PerformClick(), () => FillItemProperties("Customers", "Regulars"));
 
         [Fact]
         public void NewListIsSavedAndOpensItsEditorAFourthIsRefusedAndDeleteSparesListsInUse()
