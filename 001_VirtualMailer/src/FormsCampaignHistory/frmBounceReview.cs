@@ -32,7 +32,6 @@ namespace VirtualMailer.FormsCampaignHistory
             this.Load += FrmBounceReview_Load;
             this.gridBounces.SelectionChanged += GridBounces_SelectionChanged;
             this.gridBounces.CellDoubleClick += GridBounces_CellDoubleClick;
-            this.gridBounces.CellFormatting += GridBounces_CellFormatting;
             this.btnToggleFilter.ToggleStateChanged += BtnToggleFilter_ToggleStateChanged;
         }
 
@@ -61,6 +60,7 @@ namespace VirtualMailer.FormsCampaignHistory
             VirtualMailer.Helpers.TelerikThemeHelper.ConfigureTopPanel(panelTop);
             VirtualMailer.Helpers.TelerikThemeHelper.StyleToggleButton(btnToggleFilter);
             ConfigureGrid();
+            this.gridBounces.CellFormatting += GridBounces_CellFormatting;
 
             // Without constructor dates, the range defaults to the 30 days before today through
             // today. For example, opened on the 31st, it starts on the 1st.
