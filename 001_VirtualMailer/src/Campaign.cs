@@ -500,7 +500,19 @@ namespace VirtualMailer
             // SentMessage row written in the loop.
             CampaignPass campaignPass = new CampaignPass(DateTime.Now, campaignPassID, totalMessages, this);
             dataConnection.CampaignPasses.Add(campaignPass);
-            dataConnection.SaveChanges();
+            try
+            {
+                dataConnection.SaveChanges();
+            }
+            catch
+            {
+                if (sharedSenderLockAcquired)
+                {
+                    VirtualMailer.Helpers.SharedSmtpIdentityLockManager.Release(sharedSenderKey);
+                    Logging.LogEntry("Shared sender lock released: " + sharedSenderKey, true);
+                }
+                throw;
+            }
 
             progressStatus.StatusMessage = BuildExecutionStatusMessage(totalNumSent, totalNumFailed, totalMessages);
             progressStatus.Activity = "Starting send...";
