@@ -355,9 +355,9 @@ namespace VirtualMailer.Controls
                 {
                     // 8 is the length of "content:", so "content:<p>x</p>" yields "<p>x</p>".
                     string html = message.Substring(8);
-                    // Messages that arrive while pushed content is still being applied are
-                    // dropped, not cached.
-                    if (!_designReadyForUserEdits)
+                    // Messages that arrive while pushed content is still being applied, or while
+                    // a preview is shown, are dropped, not cached.
+                    if (!_designReadyForUserEdits || _isInPreview)
                         return;
                     if (!string.Equals(_cachedHtmlContent, html, StringComparison.Ordinal))
                     {
