@@ -543,7 +543,7 @@ internal class EmailBuilder
                 match =>
                 {
                     // An unparsable number keeps the original pt text.
-                    if (!double.TryParse(match.Groups[1].Value, out var pointValue))
+                    if (!double.TryParse(match.Groups[1].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var pointValue))
                     {
                         return match.Value;
                     }
@@ -720,7 +720,7 @@ internal class EmailBuilder
     {
         var align = DetermineContentAlignment(EmailFragment);
         var cssAlign = align.ToString().ToLowerInvariant();
-        return TaglineHTMLWrapper
+        return TaglineDivWrapper
             .Replace("{{ align }}", cssAlign)
             .Replace("{{ TaglineHtml }}", TaglineHtml);
     }
@@ -968,7 +968,7 @@ internal class EmailBuilder
         var normalized = widthValue.Trim().ToLowerInvariant();
 
         if (normalized.EndsWith("%")
-            && double.TryParse(normalized.Replace("%", string.Empty).Trim(), out var percent))
+            && double.TryParse(normalized.Replace("%", string.Empty).Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var percent))
         {
             if (percent >= 95)
             {
@@ -989,7 +989,7 @@ internal class EmailBuilder
             return 0;
         }
 
-        if (!double.TryParse(pxMatch.Value, out var pixels))
+        if (!double.TryParse(pxMatch.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var pixels))
         {
             return 0;
         }

@@ -84,7 +84,11 @@ namespace VirtualMailer.Tests
                 Assert.False(Execute(campaignId, out boxes, "OK"));
                 Assert.Equal(new[] { "Sending Limit Reached" }, boxes);
 
-                Assert.Equal(2, Received("dan@", "eve@", "fay@").Count);
+                var messages = Received("dan@", "eve@", "fay@");
+                Assert.Equal(2, messages.Count);
+                // No tracking address, so no unsubscribe footer; the content has no table or div, so the tagline is a
+                // div of its own, not a table row.
+                Assert.All(messages, m => Assert.DoesNotContain("<tr>", m.HtmlBody));
                 using (var db = new ZenvaNoMailerEntities())
                 {
                     CampaignPass pass = db.CampaignPasses.Single(p => p.CampaignID == campaignId);
