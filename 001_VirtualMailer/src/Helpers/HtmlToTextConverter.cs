@@ -63,6 +63,7 @@ namespace VirtualMailer.Helpers
                     break;
 
                 case "li":
+                    sb.AppendLine();
                     sb.Append("• ");
                     break;
 
