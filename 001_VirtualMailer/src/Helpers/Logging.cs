@@ -123,7 +123,7 @@ namespace VirtualMailer.Helpers
                             xmlWriter.WriteElementString("StackTrace", ex.StackTrace);
                             
                             if (ex.InnerException != null) 
-                                xmlWriter.WriteElementString("Inner Exception", ex.InnerException.Message);
+                                xmlWriter.WriteElementString("InnerException", ex.InnerException.Message);
                             
                             xmlWriter.WriteEndElement();
                         }
