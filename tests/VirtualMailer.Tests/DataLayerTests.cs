@@ -37,6 +37,7 @@ namespace VirtualMailer.Tests
             boxAnswerer.Dispose();
             File.Delete(Database);
             File.Delete(Path.Combine(Folder, "ZenvaNoMailer.schema7.backup.db"));
+            File.Delete(Path.Combine(Folder, "ZenvaNoMailer.schema6.backup.db"));
             if (File.Exists(Database + ".aside")) File.Move(Database + ".aside", Database);
         }
 
@@ -91,6 +92,25 @@ namespace VirtualMailer.Tests
                 Assert.Equal("INBOX", account.BounceFolder);
                 Assert.Equal(993, account.BouncePort);
             }
+        }
+
+        // Schema 7 moved an account's pause between sessions from SessionSecondsBetween to SessionDelayValue.
+        [Fact]
+        public void AnAccountFromBeforeSchema7KeepsItsPauseBetweenSessions()
+        {
+            Assert.True(MigrationLogic.CheckAndMigrate());
+            using (var context = new ZenvaNoMailerEntities())
+            {
+                context.MailAccounts.Add(new MailAccount(DateTime.Now) { AccountName = "Office", SessionSecondsBetween = 30 });
+                context.VersionInfos.Single(v => v.Key == "SchemaVersion").Value = "6";
+                context.SaveChanges();
+                context.Database.ExecuteSqlCommand("ALTER TABLE [MailAccounts] DROP COLUMN [SessionDelayValue]");
+            }
+
+            Assert.True(MigrationLogic.CheckAndMigrate());
+
+            using (var context = new ZenvaNoMailerEntities())
+                Assert.Equal(30, context.MailAccounts.Single().SessionDelayValue);
         }
 
         [Fact]

@@ -307,28 +307,6 @@ namespace VirtualMailer.Helpers
                         {
                             Logging.LogEntry("Schema Version 7 (SerializeSharedSmtpIdentity) application failed: " + addEx.Message, true);
                         }
-
-                        try
-                        {
-                            // Only rows still holding the column default of 10 are touched. Such a
-                            // row takes the old SessionSecondsBetween when that value is positive,
-                            // and otherwise stays at 10. Example: 30 becomes 30, while NULL or 0
-                            // leaves 10. Rows whose old value is exactly 10 are skipped because
-                            // the result would not change.
-                            newCtx.Database.ExecuteSqlCommand(@"
-                                UPDATE [MailAccounts]
-                                SET [SessionDelayValue] = CASE
-                                    WHEN IFNULL([SessionSecondsBetween], 0) > 0 THEN [SessionSecondsBetween]
-                                    ELSE 10
-                                END
-                                WHERE [SessionDelayValue] = 10
-                                  AND IFNULL([SessionSecondsBetween], 0) <> 10");
-                            Logging.LogEntry("Applied Schema Version 7: Added enhanced mail account throttle columns.", true);
-                        }
-                        catch (Exception backfillEx)
-                        {
-                            Logging.LogEntry("Schema Version 7 backfill application failed: " + backfillEx.Message, true);
-                        }
                     }
                     if (toSchemaVer >= 8)
                     {
@@ -390,6 +368,32 @@ namespace VirtualMailer.Helpers
                     // 3. Copy Data from Backup
                     Logging.LogEntry("Copying Data...", true);
                     CopySQLiteData(backupPath, newCtx);
+                    // The copied accounts of a schema older than 7 get their pause from
+                    // SessionSecondsBetween.
+                    if (fromSchemaVer < 7)
+                    {
+                        try
+                        {
+                            // Only rows still holding the column default of 10 are touched. Such a
+                            // row takes the old SessionSecondsBetween when that value is positive,
+                            // and otherwise stays at 10. Example: 30 becomes 30, while NULL or 0
+                            // leaves 10. Rows whose old value is exactly 10 are skipped because
+                            // the result would not change.
+                            newCtx.Database.ExecuteSqlCommand(@"
+                                UPDATE [MailAccounts]
+                                SET [SessionDelayValue] = CASE
+                                    WHEN IFNULL([SessionSecondsBetween], 0) > 0 THEN [SessionSecondsBetween]
+                                    ELSE 10
+                                END
+                                WHERE [SessionDelayValue] = 10
+                                  AND IFNULL([SessionSecondsBetween], 0) <> 10");
+                            Logging.LogEntry("Applied Schema Version 7: Added enhanced mail account throttle columns.", true);
+                        }
+                        catch (Exception backfillEx)
+                        {
+                            Logging.LogEntry("Schema Version 7 backfill application failed: " + backfillEx.Message, true);
+                        }
+                    }
                     // Runs after the data copy. A unique index over duplicate copied addresses or
                     // memberships therefore fails in EnsureSQLiteIndex and is only logged, and the
                     // copied rows stay as they are.
@@ -599,9 +603,10 @@ namespace VirtualMailer.Helpers
             }
             catch (Exception ex)
             {
-                // A failed table is logged and skipped, so the other tables still copy and the
-                // migration goes on to report success.
+                // A failed table is logged and the error is passed on, so the migration reports
+                // failure.
                 Logging.LogEntry($"Error copying table {tableName}: {ex.Message}", true);
+                throw;
             }
         }
 
