@@ -194,7 +194,7 @@ namespace VirtualMailer.Helpers
             myColumn.TextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
             myColumn.HeaderTextAlignment = System.Drawing.ContentAlignment.MiddleCenter;
             myColumn.DisableHTMLRendering = disableHTMLRendering;
-            myColumn.ReadOnly = false;
+            myColumn.ReadOnly = !editable;
             if (fieldName != "")
             {
                 myColumn.FieldName = fieldName;
