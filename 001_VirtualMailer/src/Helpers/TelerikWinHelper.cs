@@ -175,6 +175,7 @@ internal static class TelerikWinHelper
         }
         else
         {
+            selectedTile.BackColor = AppTheme.BaseLighter;
             selectedTile.BorderBoxStyle = BorderBoxStyle.SingleBorder;
             selectedTile.BorderBottomWidth = 0;
             selectedTile.BorderTopWidth = 0;
