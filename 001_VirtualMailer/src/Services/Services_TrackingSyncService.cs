@@ -323,7 +323,7 @@ namespace VirtualMailer.Services
                                     // the log date is later than any stored date. Replaying an old
                                     // row therefore does not unsubscribe a member again after they
                                     // resubscribed.
-                                    if (member != null && (member.UnsubscribeDate == null || unSubDate > member.UnsubscribeDate.Value.ToUniversalTime()) && !member.Unsubscribe)
+                                    if (member != null && (member.UnsubscribeDate == null || unSubDate > DateTime.SpecifyKind(member.UnsubscribeDate.Value, DateTimeKind.Utc)) && !member.Unsubscribe)
                                     {
                                         member.Unsubscribe = true;
                                         member.UnsubscribeDate = unSubDate;
