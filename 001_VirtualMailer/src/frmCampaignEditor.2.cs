@@ -249,6 +249,7 @@ namespace VirtualMailer
 
     internal void PopulateMailAccounts(int? preferredSelectedMailAccountId = null)
     {
+      int? currentSelectedMailAccountId = GetSelectedMailAccountId();
       cboMailAccount.Items.Clear();
 
       List<MailAccountListItem> accountList = GetMailAccountListItems()
@@ -257,7 +258,7 @@ namespace VirtualMailer
 
       // The preferred id wins. If there is neither a preferred nor a selected id, the campaign's
       // saved account is used. If no item matches, the first account by name is selected.
-      int? selectedMailAccountId = preferredSelectedMailAccountId ?? GetSelectedMailAccountId();
+      int? selectedMailAccountId = preferredSelectedMailAccountId ?? currentSelectedMailAccountId;
       if (!selectedMailAccountId.HasValue && editCampaign != null && editCampaign.MailAccountID > 0)
       {
         selectedMailAccountId = editCampaign.MailAccountID;
