@@ -299,6 +299,11 @@ namespace VirtualMailer
 					if (result == DialogResult.Yes)
 					{
 						SaveCampaign(false);
+						if (IsEditorDirty())
+						{
+							e.Cancel = true;
+							return;
+						}
 						campaignSaved = true;
 					}
 					else if (result == DialogResult.Cancel)
@@ -417,7 +422,7 @@ namespace VirtualMailer
 				return html;
 			}
 
-			string tempFileSrcPattern = @"src=[""']file:\/\/\/.*?VirtualMailer_Editor.*?\/([^\/""']+)[""']";
+			string tempFileSrcPattern = @"src=[""']file:\/\/\/[^""'<>]*?VirtualMailer_Editor[^""'<>]*?\/([^\/""']+)[""']";
 			return System.Text.RegularExpressions.Regex.Replace(html, tempFileSrcPattern, "src=\"$1\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		}
 

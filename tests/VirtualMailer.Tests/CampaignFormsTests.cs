@@ -186,6 +186,56 @@ namespace VirtualMailer.Tests
             }
         }
 
+        // A picture inserted from the user's own folder before one of the campaign's images: the text between them is
+        // saved.
+        [Fact]
+        public void SavingKeepsTheTextBetweenAnInsertedPictureAndTheCampaignsImage()
+        {
+            string photo = Path.Combine(Path.GetTempPath(), "photo-" + tag + ".png");
+            File.WriteAllBytes(photo, new byte[] { 2 });
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                db.Campaigns.Find(campaign.ID).MessageHTML = "<p><img src=\"logo.png\"></p>";
+                db.CampaignImages.Add(new CampaignImage { CampaignID = campaign.ID, FileName = "logo.png", Content = new byte[] { 1 } });
+                db.SaveChanges();
+            }
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            var html = Find<Controls.CampaignEmailEditor>(editor, "campaignEmailEditor");
+            html.HtmlContent = html.HtmlContent.Replace("<p>", "<p><img src=\"file://" + photo + "\"> between ");
+            Invoke(editor, "btnSave_Click");
+
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                string saved = db.Campaigns.Find(campaign.ID).MessageHTML;
+                Assert.Contains("photo-" + tag + ".png\" alt=\"\"> between <img src=\"logo.png\"", saved);
+                db.CampaignImages.RemoveRange(db.CampaignImages.Where(i => i.CampaignID == campaign.ID).ToList());
+                db.SaveChanges();
+            }
+            editor.Dispose();
+            File.Delete(photo);
+        }
+
+        // Closing from the preview and answering Yes to save: the preview refuses the save, so the editor stays open.
+        [Fact]
+        public void ClosingKeepsTheEditorOpenWhenItsSaveIsRefused()
+        {
+            var editor = new frmCampaignEditor { CampaignID = campaign.ID };
+            Invoke(editor, "frmCampaignEditor_Load");
+            Find<Control>(editor, "txtSubject").Text = "Changed " + tag;
+            var preview = typeof(frmCampaignEditor).GetField("tileEditModePreview", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            typeof(frmCampaignEditor).GetMethod("EditMode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new[] { preview, EventArgs.Empty });
+            var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+
+            Run(() => typeof(frmCampaignEditor).GetMethod("frmCampaignEditor_FormClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, closing }),
+                () => Answer(DialogResult.Yes), () => Answer(DialogResult.OK));
+            Assert.Contains("Switch to Design or Source mode before saving", MessageText);
+            Assert.True(closing.Cancel);
+            using (var db = new ZenvaNoMailerEntities())
+                Assert.NotEqual("Changed " + tag, db.Campaigns.Find(campaign.ID).MessageSubject);
+            editor.Dispose();
+        }
+
         private static void Invoke(frmCampaignEditor editor, string handler) =>
             typeof(frmCampaignEditor).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { editor, EventArgs.Empty });
     }
