@@ -942,8 +942,16 @@ namespace VirtualMailer
 
                 if (result == DialogResult.Yes)
                 {
-                    SaveMailList();
-                    EditList.IsDirty = false;
+                    if (SaveMailList())
+                    {
+                        EditList.IsDirty = false;
+                    }
+                    else
+                    {
+                        // A failed save keeps the form open with the unsaved changes.
+                        MessageBoxHelper.Show(this, $"Mailing list '{EditList.Name}' could not be saved.", "Save Changes", MessageBoxButtons.OK, RadMessageIcon.Error);
+                        e.Cancel = true;
+                    }
                 }
                 else if (result == DialogResult.Cancel)
                 {
