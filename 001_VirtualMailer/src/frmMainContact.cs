@@ -502,7 +502,7 @@ namespace VirtualMailer
             // validate button follow the filtered view, not the table size.
             int count = rgvContacts.ChildRows.Count;
             labelRecordCount.Text = $"{count} Contacts";
-            btnValidateAddresses.Enabled = count > 0;
+            btnValidateAddresses.Enabled = count > 0 && _validationCts == null;
         }
 
         private void btnFilter_ToggleStateChanged(object sender, StateChangedEventArgs args)
@@ -604,13 +604,23 @@ namespace VirtualMailer
             List<MailingListAddress> addresses;
             // Contains on the ID list becomes an IN list in the SQL query, with one value for each
             // displayed row.
-            using (var db = new ZenvaNoMailerEntities())
+            try
             {
-                db.Configuration.AutoDetectChangesEnabled = false;
-                addresses = db.MailingListAddresses
-                    .AsNoTracking()
-                    .Where(a => visibleIds.Contains(a.ID))
-                    .ToList();
+                using (var db = new ZenvaNoMailerEntities())
+                {
+                    db.Configuration.AutoDetectChangesEnabled = false;
+                    addresses = db.MailingListAddresses
+                        .AsNoTracking()
+                        .Where(a => visibleIds.Contains(a.ID))
+                        .ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                Helpers.Logging.ErrLogger(ex, "Bulk email validation");
+                MessageBoxHelper.Show("An error occurred during validation. See the log for details.",
+                    "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
+                return;
             }
 
             _validationCts = new CancellationTokenSource();

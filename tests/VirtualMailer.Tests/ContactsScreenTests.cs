@@ -58,5 +58,32 @@ namespace VirtualMailer.Tests
                 Assert.Null(Open<frmContactEditor>());
             }
         }
+
+        // Validate stays off while a run is in progress, also when the grid is rebuilt under it: a second run started
+        // then would end the program.
+        [Fact]
+        public void ValidateStaysOffWhileARunIsInProgress()
+        {
+            using (var db = new ZenvaNoMailerEntities())
+            {
+                db.MailingListAddresses.Add(new MailingListAddress("not an address", ""));
+                db.SaveChanges();
+            }
+            using (var screen = new frmMainContact())
+            {
+                screen.Show();
+                var validate = Find<RadButton>(screen, "btnValidateAddresses");
+                bool enabledDuringRun = true;
+                Run(() =>
+                {
+                    validate.PerformClick();
+                    screen.InvalidateContactGrid();
+                    enabledDuringRun = validate.Enabled;
+                }, () => Answer(DialogResult.OK));
+                Assert.False(enabledDuringRun);
+                Assert.Contains("Failed:   1", MessageText);
+                Assert.True(validate.Enabled);
+            }
+        }
     }
 }
