@@ -286,6 +286,8 @@ namespace VirtualMailer
                 // FTPS and FTP use port 21
                 txtFTPPort.Text = "21";
             }
+            // The port set above is a default, not a manual edit.
+            ftpPortManuallyEdited = false;
         }
 
         private void TxtFTPPort_TextChanged(object sender, EventArgs e)
@@ -294,7 +296,7 @@ namespace VirtualMailer
             if (FormIsLoading)
                 return;
 
-            // Once set, the flag stays set until PopulateForm resets it.
+            // Once set by the user, the flag stays set until PopulateForm resets it.
             ftpPortManuallyEdited = true;
         }
 
