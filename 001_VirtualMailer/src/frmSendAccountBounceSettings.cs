@@ -192,6 +192,8 @@ namespace VirtualMailer
                 ? (int)cboBounceProtocol.SelectedItem.Value
                 : (int)BounceMailboxProtocol.Imap;
             txtBouncePort.Text = GetDefaultBouncePort(selectedProtocolValue).ToString();
+            // The port set above is a default, not a manual edit.
+            bouncePortManuallyEdited = false;
             IsValidToSave(sender, EventArgs.Empty);
         }
 
