@@ -17,7 +17,7 @@ namespace VirtualMailer
         private frmSendAccountEditor parentForm;
         private bool OKButtonClicked { get; set; } = false;
         private bool FormIsLoading { get; set; } = false;
-        private bool ftpPortManuallyEdited = false; // NEW: Track if user manually edited port
+        private bool ftpPortManuallyEdited = false; // Track if user manually edited port
         private bool httpTrackingUrlWarningShown = false;
 
         // Helper property to determine if user is on Basic License

@@ -9,7 +9,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The campaign editor's jobs that run through the forms of issue 11, on the program's own database.
+    // The campaign editor's jobs that run through its dialogs, on the program's own database.
     public class CampaignFormsTests : IDisposable
     {
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -8,7 +8,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // A campaign's send history (job 27), opened from the campaign editor's History button.
+    // A campaign's send history, opened from the campaign editor's History button.
     [Collection("Database file")]
     public class CampaignHistoryTests : FreshDatabase
     {

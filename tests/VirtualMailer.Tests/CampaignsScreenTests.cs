@@ -10,7 +10,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The campaigns screen of the main window (jobs 13 and 14) on the Basic tier an unlicensed install gets.
+    // The campaigns screen of the main window on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class CampaignsScreenTests : FreshDatabase
     {

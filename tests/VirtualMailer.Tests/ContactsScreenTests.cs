@@ -7,7 +7,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Contacts screen (job 34) on the Basic tier an unlicensed install gets.
+    // The Contacts screen on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class ContactsScreenTests : FreshDatabase
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace VirtualMailer.Tests
 {
-    // The campaign editor's "Check HTML" (job 23): HtmlSanitizer.ValidateEmailHtmlForCampaign's rules, each issue
+    // The campaign editor's "Check HTML": HtmlSanitizer.ValidateEmailHtmlForCampaign's rules, each issue
     // with its severity and the line and column where it starts.
     public class HtmlValidationTests
     {

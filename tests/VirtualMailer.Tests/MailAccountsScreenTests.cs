@@ -8,7 +8,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Mail Accounts screen (jobs 8, 9 and 12) on the Basic tier an unlicensed install gets.
+    // The Mail Accounts screen on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class MailAccountsScreenTests : FreshDatabase
     {

@@ -12,7 +12,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The mailing-list jobs that run through the forms of issue 11, on the program's own database (the Basic
+    // The mailing-list jobs that run through their dialogs, on the program's own database (the Basic
     // tier an unlicensed install gets). Each test makes its own list and addresses and removes them again.
     public class MailingListFormsTests : IDisposable
     {

@@ -7,7 +7,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Mailing Lists screen (job 28) on the Basic tier an unlicensed install gets.
+    // The Mailing Lists screen on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class MailingListsScreenTests : FreshDatabase
     {

@@ -10,7 +10,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Reports screen (job 37) on the Basic tier an unlicensed install gets.
+    // The Reports screen on the Basic tier an unlicensed install gets.
     [Collection("Database file")]
     public class ReportsScreenTests : FreshDatabase
     {

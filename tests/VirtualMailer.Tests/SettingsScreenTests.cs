@@ -13,7 +13,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The Settings screen (jobs 39, 40, 41 and 43) hosted in a window as the main window hosts it, on the Basic tier
+    // The Settings screen hosted in a window as the main window hosts it, on the Basic tier
     // an unlicensed install gets.
     public class SettingsScreenTests : IDisposable
     {

@@ -12,7 +12,7 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // Templates (jobs 20 to 22) on the Basic tier an unlicensed install gets: the campaign editor saves and imports
+    // Templates on the Basic tier an unlicensed install gets: the campaign editor saves and imports
     // them, the Templates screen lists and deletes them. The editor is loaded without being shown (its HTML views
     // are WebView2 controls, which Mono can't paint); its handlers run as its command bar calls them.
     [Collection("Database file")]
