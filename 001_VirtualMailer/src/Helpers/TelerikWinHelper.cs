@@ -45,29 +45,28 @@ internal static class TelerikWinHelper
         // With no tiles only the background changes; height and cell size stay as they were.
         if (!source.Any()) return;
 
-        int num1 = 110; //fixed tile width 
-        int num2 = 100; //fixed tile height 
+        int tileHeight = 100; //fixed tile height
         // The cell is wider than the tile by the gap, so each 110 wide tile leaves 20 px before
         // the next column (cell 130).
-        int num3 = num1 + gapWidth;
-        panorama.CellSize = new Size(num3, num2);
+        int cellWidth = constTileWidth + gapWidth;
+        panorama.CellSize = new Size(cellWidth, tileHeight);
 
-        int num4 = 0;
-        int num5 = 5;
-        int num6 = 15;
-        int num7 = 15;
+        int column = 0;
+        int tilePaddingLeft = 5;
+        int paddingTop = 15;
+        int paddingBottom = 15;
         foreach (RadTileElement item in source)
         {
             item.AutoSize = false;
-            item.MinSize = new Size(num1, num2);
-            item.MaxSize = new Size(num1, num2);
-            item.Size = new Size(num1, num2);
+            item.MinSize = new Size(constTileWidth, tileHeight);
+            item.MaxSize = new Size(constTileWidth, tileHeight);
+            item.Size = new Size(constTileWidth, tileHeight);
             item.Margin = new Padding(0);
-            item.Padding = new Padding(num5, 0, 0, 3);
+            item.Padding = new Padding(tilePaddingLeft, 0, 0, 3);
             // Columns are renumbered 0, 1, 2... in their previous column order, which closes holes
             // and keeps the order.
-            item.Column = num4;
-            ++num4;
+            item.Column = column;
+            ++column;
             item.BackColor = AppTheme.BaseLighter;
             // Clears a locally set fore colour so the inherited value applies.
             item.ResetValue(VisualElement.ForeColorProperty, ValueResetFlags.Local);
@@ -79,12 +78,12 @@ internal static class TelerikWinHelper
             item.ImageAlignment = ContentAlignment.TopCenter;
             item.TextImageRelation = TextImageRelation.ImageAboveText;
             if (item.Image != null)
-                item.Image = AddPaddingToImage(item.Image, 200, num5);
+                item.Image = AddPaddingToImage(item.Image, 200, tilePaddingLeft);
         }
 
         // 15 + 100 + 15 = 130, the same 15 top and bottom padding that UpdatePanoramaAlignment
         // sets.
-        panorama.Height = num6 + num2 + num7;
+        panorama.Height = paddingTop + tileHeight + paddingBottom;
         panorama.Dock = DockStyle.Top;
     }
 
@@ -95,41 +94,40 @@ internal static class TelerikWinHelper
             .OrderBy(t => t.Column).ToList();
         if (!source.Any()) return;
 
-        int num1 = 110; //fixed tile width 
         int count = source.Count;
         // Strip width counts gaps only between tiles: 3 tiles give 3*110 + 2*20 = 370.
-        int num3 = count * num1 + (count - 1) * 20;
-        int num4 = 15;
-        int num5 = 15;
-        int num6 = 15;
-        int num7 = 15;
-        int left = num4;
-        int right = num7;
+        int stripWidth = count * constTileWidth + (count - 1) * TILE_GAP;
+        int paddingLeft = 15;
+        int paddingTop = 15;
+        int paddingBottom = 15;
+        int edgePadding = 15;
+        int left = paddingLeft;
+        int right = edgePadding;
         int width = panorama.Width;
         // If the panel is not wider than the strip, both sides keep 15 and the alignment is
         // ignored.
-        if (width > num3)
+        if (width > stripWidth)
         {
             switch (alignment)
             {
                 case HorizontalAlignment.Left:
-                    left = num7;
-                    right = width - num3 - left;
+                    left = edgePadding;
+                    right = width - stripWidth - left;
                     break;
                 case HorizontalAlignment.Center:
                     // Integer division drops an odd pixel: width 501, strip 370 gives 65 on each
                     // side.
-                    left = (width - num3) / 2;
+                    left = (width - stripWidth) / 2;
                     right = left;
                     break;
                 case HorizontalAlignment.Right:
-                    right = num7;
-                    left = width - num3 - right;
+                    right = edgePadding;
+                    left = width - stripWidth - right;
                     break;
             }
         }
 
-        panorama.Padding = new Padding(left, num5, right, num6);
+        panorama.Padding = new Padding(left, paddingTop, right, paddingBottom);
     }
 
     private static Image AddPaddingToImage(Image img, int basePadding, int reduceLeft = 0)
@@ -137,11 +135,11 @@ internal static class TelerikWinHelper
         if (img == null) return null;
         // The left side is shortened by the tile's left padding: 200 - 5 = 195, so a 32x32 icon
         // becomes 427x432.
-        int num1 = Math.Max(0, basePadding - reduceLeft);
+        int left = Math.Max(0, basePadding - reduceLeft);
         int top = basePadding;
         int right = basePadding;
         int bottom = basePadding;
-        int width = img.Width + num1 + right;
+        int width = img.Width + left + right;
         int height = img.Height + top + bottom;
         Bitmap dst = new Bitmap(width, height);
         using (Graphics graphics = Graphics.FromImage(dst))
@@ -150,7 +148,7 @@ internal static class TelerikWinHelper
             graphics.Clear(Color.Transparent);
             graphics.InterpolationMode =
                 System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(img, num1, top, img.Width, img.Height);
+            graphics.DrawImage(img, left, top, img.Width, img.Height);
         }
 
         return dst;
