@@ -301,7 +301,7 @@ namespace VirtualMailer
 
             // Send method 3 writes .eml files. Existing files in the folder are only a warning,
             // and the user can choose to continue.
-            if (executionAccount.SendMethod == 3) 
+            if (executionAccount.SendMethod == (int)SMTPType.Pickup_Directory)
             {
                 if (System.IO.Directory.Exists(executionAccount.SMTPPickupDirectory))
                 {
@@ -353,7 +353,7 @@ namespace VirtualMailer
                 }
 
                 // Configure From using helper logic
-                if (executionAccount.SendMethod == 4 && !string.IsNullOrEmpty(executionAccount.SMTPAuthUser))
+                if (executionAccount.SendMethod == (int)SMTPType.SendGrid_SMTP && !string.IsNullOrEmpty(executionAccount.SMTPAuthUser))
                 {
                     // SendGrid
                     smtpMailer.From.Email = executionAccount.SMTPAuthUser;

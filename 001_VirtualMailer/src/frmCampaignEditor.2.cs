@@ -322,7 +322,7 @@ namespace VirtualMailer
       MailAccount account = GetMailAccountById(accountId);
 
       // If SendGrid, lock "From Address"
-      if (account != null && account.SendMethod == (byte)SMTPType.SendGrid_SMTP)
+      if (account != null && account.SendMethod == (int)SMTPType.SendGrid_SMTP)
       {
         btnEmailFrom.Enabled = false;
 

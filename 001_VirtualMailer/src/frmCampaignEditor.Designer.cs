@@ -368,8 +368,7 @@ namespace VirtualMailer
 			{
 				int mailAccountId = (int)cboMailAccount.SelectedValue;
 				MailAccount selectedAc = GetMailAccountById(mailAccountId);
-				// SendMethod 4 is SendGrid
-				if (selectedAc != null && selectedAc.SendMethod == 4 && !string.IsNullOrWhiteSpace(selectedAc.SMTPAuthUser))
+				if (selectedAc != null && selectedAc.SendMethod == (int)SMTPType.SendGrid_SMTP && !string.IsNullOrWhiteSpace(selectedAc.SMTPAuthUser))
 				{
 					if (!editCampaign.MessageFromAddress.Equals(selectedAc.SMTPAuthUser, StringComparison.OrdinalIgnoreCase))
 					{

@@ -659,10 +659,10 @@ namespace VirtualMailer
                 return;
 
             // Server and authentication fields are hidden for send methods 1, 2, 3 and 5
-            bool visibility = !(selectedType == 2 || selectedType == 1 || selectedType == 3 || selectedType == 5);
+            bool visibility = !(selectedType == (int)SMTPType.DirectSend_MX || selectedType == (int)SMTPType.Outlook_Interop || selectedType == (int)SMTPType.Pickup_Directory || selectedType == (int)SMTPType.Microsoft_Graph);
 
             // 1. Specialized Warnings
-            if (selectedType == 2 && !formIsLoading && e != null)
+            if (selectedType == (int)SMTPType.DirectSend_MX && !formIsLoading && e != null)
             {
                 // Direct Send (MX) warning
                 MessageBoxHelper.Show(
@@ -674,15 +674,15 @@ namespace VirtualMailer
             }
 
             // 2. Control Visibility Logic
-            bool showSendButton = (selectedType == 0) ||
-                                  (selectedType == 4) ||
-                                  (selectedType == 2) ||
-                                  (selectedType == 3);
+            bool showSendButton = (selectedType == (int)SMTPType.SMTP) ||
+                                  (selectedType == (int)SMTPType.SendGrid_SMTP) ||
+                                  (selectedType == (int)SMTPType.DirectSend_MX) ||
+                                  (selectedType == (int)SMTPType.Pickup_Directory);
 
             // The bounce button is always shown or hidden together with the tracking button.
             bool showBounceButton = showSendButton;
 
-            if (selectedType == 4)
+            if (selectedType == (int)SMTPType.SendGrid_SMTP)
             {
                 // SendGrid Specific Logic
                 txtSMTPServer.Visible = true;
@@ -742,26 +742,26 @@ namespace VirtualMailer
                 radLabelSMTPAuthDisplayName.Text = "Sender Name:";
             }
 
-            this.radLabel3.Visible = ((selectedType == 4) || visibility);
-            this.radLabel7.Visible = ((selectedType == 4) || visibility);
-            this.radLabel11.Visible = ((selectedType == 4) || visibility);
-            this.radLabel5.Visible = ((selectedType == 4) || visibility);
+            this.radLabel3.Visible = ((selectedType == (int)SMTPType.SendGrid_SMTP) || visibility);
+            this.radLabel7.Visible = ((selectedType == (int)SMTPType.SendGrid_SMTP) || visibility);
+            this.radLabel11.Visible = ((selectedType == (int)SMTPType.SendGrid_SMTP) || visibility);
+            this.radLabel5.Visible = ((selectedType == (int)SMTPType.SendGrid_SMTP) || visibility);
             this.radLabel6.Visible = visibility;
 
             // 3. Auth Toggle Logic
-            if (visibility && selectedType != 4)
+            if (visibility && selectedType != (int)SMTPType.SendGrid_SMTP)
             {
                 // Sets the user and password boxes enabled from the checkbox; during Load the
                 // handler returns early, so there they keep their designer state.
                 chkSMTPRequiresAuthentication_ToggleStateChanged(chkSMTPRequiresAuthentication, null);
             }
-            else if (selectedType == 4)
+            else if (selectedType == (int)SMTPType.SendGrid_SMTP)
             {
                 txtSMTPAuthPassword.Enabled = true;
             }
 
             // 4. Pickup Directory Specifics
-            labelPickup.Visible = (selectedType == 3);
+            labelPickup.Visible = (selectedType == (int)SMTPType.Pickup_Directory);
             // The directory box and its button follow the label, which is shown only for method 3.
             txtPickupDirectory.Visible = labelPickup.Visible;
             btnPickup.Visible = labelPickup.Visible;
