@@ -1,7 +1,7 @@
 // Stand-in for the MailBee mail library (namespace MailBee.BounceMail): tells bounces from other mail and
 // classifies each bounced recipient. MimeKit parses the RFC 3464 report (multipart/report with
 // message/delivery-status); the rules that map status codes and texts to categories come from the rules
-// file the program embeds (001_VirtualMailer/Resources/BounceDatabase/bouncedatabase.xdb, format described there).
+// file the program embeds (VirtualMailer/Resources/BounceDatabase/bouncedatabase.xdb, format described there).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -17,7 +17,7 @@ namespace VirtualMailer.Tests
             string bin = Path.GetDirectoryName(typeof(EditorPagesTests).Assembly.Location);
             string configuration = Path.GetFileName(Path.GetDirectoryName(bin));
             string tests = Path.GetFullPath(Path.Combine(bin, "../../../.."));
-            string resources = Path.Combine(tests, "../001_VirtualMailer/bin", configuration, "net48/Resources");
+            string resources = Path.Combine(tests, "../VirtualMailer/bin", configuration, "net48/Resources");
             var start = new ProcessStartInfo("node", $"editor-pages.js {page} \"{resources}\"")
             {
                 WorkingDirectory = Path.Combine(tests, "EditorPages"),

@@ -122,7 +122,7 @@ namespace VirtualMailer.Tests
                     return true;
                 },
                 () => { Open<frmSplash>()?.Close(); return true; });
-            string creditsFile = Path.Combine(Path.GetDirectoryName(typeof(SettingsScreenTests).Assembly.Location), "../../../../../001_VirtualMailer/Resources/Credits.txt");
+            string creditsFile = Path.Combine(Path.GetDirectoryName(typeof(SettingsScreenTests).Assembly.Location), "../../../../../VirtualMailer/Resources/Credits.txt");
             Assert.Equal(File.ReadAllText(creditsFile), credits);
         }
     }

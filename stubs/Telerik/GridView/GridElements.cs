@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls.GridView): the grid's visual elements, event
-// arguments and enums. Own code written from the callers in 001_VirtualMailer. A cell element is made for one
+// arguments and enums. Own code written from the callers in VirtualMailer. A cell element is made for one
 // formatting pass of one DataGridView cell: the handlers set its look, and RadGridView copies what they set
 // into the cell's style.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls.GridView): the grid's column types. Own code written
-// from the callers in 001_VirtualMailer. Each column wraps the DataGridView column that shows it (kept in that
+// from the callers in VirtualMailer. Each column wraps the DataGridView column that shows it (kept in that
 // column's Tag); FieldName names the property of a bound item, FormatString formats the shown text.
 using System;
 using System.Collections;

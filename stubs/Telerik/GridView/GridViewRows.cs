@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls.GridView): rows, cells and the row collections of
-// the grid. Own code written from the callers in 001_VirtualMailer. A row info wraps the DataGridView row that
+// the grid. Own code written from the callers in VirtualMailer. A row info wraps the DataGridView row that
 // shows it (kept in that row's Tag) and, in a bound grid, the item it came from.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls.GridView): RadGridView. Own code written from the
-// callers in 001_VirtualMailer. The control holds a DataGridView (View) that shows and selects the rows, and a
+// callers in VirtualMailer. The control holds a DataGridView (View) that shows and selects the rows, and a
 // filter row of text boxes above it. Every row is an unbound DataGridView row: a bound grid copies its items'
 // properties (by the columns' FieldName) into rows and keeps the item as DataBoundItem, and rebuilds the rows
 // when a bindable list reports a change. The DataGridView's events come out as Telerik's: CellFormatting and

@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WinForms: RadListControl. Own code written from the callers in 001_VirtualMailer.
+// Stand-in for Telerik UI for WinForms: RadListControl. Own code written from the callers in VirtualMailer.
 // The control holds an owner-drawn ListBox that shows its RadListDataItems; each item is drawn as a
 // RadListVisualItem that VisualItemFormatting may restyle, and selecting an item raises SelectedIndexChanged
 // with Telerik's PositionChangedEventArgs.

@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WinForms: RadListView. Own code written from the callers in 001_VirtualMailer.
+// Stand-in for Telerik UI for WinForms: RadListView. Own code written from the callers in VirtualMailer.
 // Each data item is drawn by a BaseListViewVisualItem, an element of the control's tree laid out as a tile
 // (IconsView) or a full-width line; VisualItemFormatting styles it, the element painter of the core draws it,
 // clicks select items and ElementTree.GetElementAtPoint finds the item under the mouse.

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: RadMultiColumnComboBox. Own code written from the callers in
-// 001_VirtualMailer. A text box with a drop-down button; the button opens a drop-down that shows the
+// VirtualMailer. A text box with a drop-down button; the button opens a drop-down that shows the
 // EditorControl, a RadGridView, and raises DropDownOpened.
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: RadTreeView and RadTreeNode, over the WinForms TreeView. Own code
-// written from the callers in 001_VirtualMailer; selecting a node raises SelectedNodeChanged.
+// written from the callers in VirtualMailer; selecting a node raises SelectedNodeChanged.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

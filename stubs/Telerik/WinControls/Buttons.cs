@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: buttons, toggle buttons, check boxes and radio buttons, drawn from
-// their element trees. Own code written from the callers in 001_VirtualMailer.
+// their element trees. Own code written from the callers in VirtualMailer.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

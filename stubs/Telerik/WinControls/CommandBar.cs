@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: the command bar (rows of strips of buttons, toggle buttons,
-// separators and hosted controls). Own code written from the callers in 001_VirtualMailer. Rows, strips and
+// separators and hosted controls). Own code written from the callers in VirtualMailer. Rows, strips and
 // items are elements laid out by the bar and drawn by it (RadControl); the bar raises the items' events and
 // shows each hosted control over its item.
 using System;

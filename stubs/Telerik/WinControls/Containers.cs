@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms (and the Telerik Reporting WinForms viewer): status strip, progress
 // and waiting bars, split button with menu items, page view, split container, report viewer and the
-// designer's shape. Own code written from the callers in 001_VirtualMailer.
+// designer's shape. Own code written from the callers in VirtualMailer.
 using System;
 using System.Collections;
 using System.Collections.Generic;

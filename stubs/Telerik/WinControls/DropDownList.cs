@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: the drop-down list and the date and time pickers, over the WinForms
-// ComboBox and DateTimePicker. Own code written from the callers in 001_VirtualMailer.
+// ComboBox and DateTimePicker. Own code written from the callers in VirtualMailer.
 using System;
 using System.Collections;
 using System.ComponentModel;

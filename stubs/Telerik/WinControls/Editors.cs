@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms: the editors (text boxes, masked box, spin editor, drop-down list,
 // date and time pickers). Each hosts the WinForms control that does the editing inside a frame drawn from
-// its element tree. Own code written from the callers in 001_VirtualMailer.
+// its element tree. Own code written from the callers in VirtualMailer.
 using System;
 using System.Collections;
 using System.ComponentModel;

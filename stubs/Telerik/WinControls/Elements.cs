@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls): the element model. Own code written from the
-// callers in 001_VirtualMailer. An element keeps its look in a property bag (SetValue/ResetValue with the
+// callers in VirtualMailer. An element keeps its look in a property bag (SetValue/ResetValue with the
 // static RadProperty objects); a value not set locally comes from the parent element or, at the root, from
 // the control. A change repaints the control that holds the element tree.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: the shared enums, event arguments and delegates the callers in
-// 001_VirtualMailer name. Own code written from those callers.
+// VirtualMailer name. Own code written from those callers.
 using System;
 using System.ComponentModel;
 

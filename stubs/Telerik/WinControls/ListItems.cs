@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms: the data items of the drop-down list and list control, shared by
 // RadDropDownList here and the list controls of the grid and list part. Own code written from the callers
-// in 001_VirtualMailer.
+// in VirtualMailer.
 using System;
 using System.Collections.ObjectModel;
 

@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms: labels, panels and group boxes, drawn from their element trees
 // (fill, border and text primitives under the main element). Own code written from the callers in
-// 001_VirtualMailer.
+// VirtualMailer.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

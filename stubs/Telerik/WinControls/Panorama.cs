@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms: the tile panorama (RadPanorama, RadTileElement, TileGroupElement)
 // and the item collections of panoramas, split buttons and status strips. Own code written from the callers
-// in 001_VirtualMailer. Tiles are elements drawn by the panorama; the panorama raises their mouse events.
+// in VirtualMailer. Tiles are elements drawn by the panorama; the panorama raises their mouse events.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;

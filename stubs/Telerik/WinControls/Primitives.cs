@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms: the primitives (fill, border, text) inside elements and the light
 // element that draws its own fill, border, image and text. Own code written from the callers in
-// 001_VirtualMailer; ElementPainter (RadControl.cs) draws them.
+// VirtualMailer; ElementPainter (RadControl.cs) draws them.
 using System.Drawing;
 using System.Windows.Forms;
 using Telerik.WinControls.Primitives;

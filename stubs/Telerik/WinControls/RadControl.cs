@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: RadControl, the base of the controls, and the painter that draws an
-// element tree onto its control. Own code written from the callers in 001_VirtualMailer.
+// element tree onto its control. Own code written from the callers in VirtualMailer.
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: RadForm, the themes service and the message box. Own code written
-// from the callers in 001_VirtualMailer, over System.Windows.Forms.Form and MessageBox-like dialogs.
+// from the callers in VirtualMailer, over System.Windows.Forms.Form and MessageBox-like dialogs.
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WinForms: the screen tip element (shown as a tooltip by the control under the
-// mouse) and the label element it is made of. Own code written from the callers in 001_VirtualMailer.
+// mouse) and the label element it is made of. Own code written from the callers in VirtualMailer.
 using System;
 using System.Drawing;
 
