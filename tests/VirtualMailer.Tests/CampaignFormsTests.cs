@@ -9,9 +9,13 @@ using static VirtualMailer.Tests.FormDriver;
 
 namespace VirtualMailer.Tests
 {
-    // The campaign editor's jobs that run through its dialogs, on the program's own database.
+    // The campaign editor's jobs that run through its dialogs, on the program's own database. They run alone: saving
+    // HTML makes its text version with HttpUtility, which sets up Mono's System.Web, and that swaps the process's
+    // configuration system for one that reads the runner's config (see StartupTests) until it is put back.
+    [Collection("Database file")]
     public class CampaignFormsTests : IDisposable
     {
+        private static readonly FieldInfo ConfigSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
         private Campaign campaign;
         private MailingList first, second;
@@ -203,7 +207,9 @@ namespace VirtualMailer.Tests
             Invoke(editor, "frmCampaignEditor_Load");
             var html = Find<Controls.CampaignEmailEditor>(editor, "campaignEmailEditor");
             html.HtmlContent = html.HtmlContent.Replace("<p>", "<p><img src=\"file://" + photo + "\"> between ");
+            object runnerConfigSystem = ConfigSystem.GetValue(null);
             Invoke(editor, "btnSave_Click");
+            ConfigSystem.SetValue(null, runnerConfigSystem);
 
             using (var db = new ZenvaNoMailerEntities())
             {
