@@ -496,43 +496,32 @@ namespace VirtualMailer
                 Logging.LogEntry("Shared sender lock acquired: " + sharedSenderKey, true);
             }
 
-            // The pass is saved before sending so that its database ID exists for every
-            // SentMessage row written in the loop.
-            CampaignPass campaignPass = new CampaignPass(DateTime.Now, campaignPassID, totalMessages, this);
-            dataConnection.CampaignPasses.Add(campaignPass);
-            try
-            {
-                dataConnection.SaveChanges();
-            }
-            catch
-            {
-                if (sharedSenderLockAcquired)
-                {
-                    VirtualMailer.Helpers.SharedSmtpIdentityLockManager.Release(sharedSenderKey);
-                    Logging.LogEntry("Shared sender lock released: " + sharedSenderKey, true);
-                }
-                throw;
-            }
-
-            progressStatus.StatusMessage = BuildExecutionStatusMessage(totalNumSent, totalNumFailed, totalMessages);
-            progressStatus.Activity = "Starting send...";
-            ownerForm.UpdateExecuteProgress(progressStatus);
-
-            // Determine throttle delay based on execution settings.
-            // For 'Throttle' send mode we delay between SMTP sessions (every SessionMessagePer messages).
-            int throttleSeconds = executionAccount.EffectiveThrottleSeconds;
             bool keepAwakeAcquired = false;
 
-            // Released in the finally block, so sleep prevention ends even if the loop throws.
-            if (executionAccount.PreventSleepWhileSending)
-            {
-                VirtualMailer.Helpers.PowerExecutionService.AcquireKeepAwake();
-                keepAwakeAcquired = true;
-                Logging.LogEntry("System sleep prevention enabled for active send.", true);
-            }
-
             try
             {
+                // The pass is saved before sending so that its database ID exists for every
+                // SentMessage row written in the loop.
+                CampaignPass campaignPass = new CampaignPass(DateTime.Now, campaignPassID, totalMessages, this);
+                dataConnection.CampaignPasses.Add(campaignPass);
+                dataConnection.SaveChanges();
+
+                progressStatus.StatusMessage = BuildExecutionStatusMessage(totalNumSent, totalNumFailed, totalMessages);
+                progressStatus.Activity = "Starting send...";
+                ownerForm.UpdateExecuteProgress(progressStatus);
+
+                // Determine throttle delay based on execution settings.
+                // For 'Throttle' send mode we delay between SMTP sessions (every SessionMessagePer messages).
+                int throttleSeconds = executionAccount.EffectiveThrottleSeconds;
+
+                // Released in the finally block, so sleep prevention ends even if the loop throws.
+                if (executionAccount.PreventSleepWhileSending)
+                {
+                    VirtualMailer.Helpers.PowerExecutionService.AcquireKeepAwake();
+                    keepAwakeAcquired = true;
+                    Logging.LogEntry("System sleep prevention enabled for active send.", true);
+                }
+
                 foreach (var listMember in receivingListAddresses)
                 {
                     // Cancellation is checked once per recipient. Messages already sent keep their
