@@ -15,7 +15,6 @@ namespace VirtualMailer.Tests
     [Collection("Database file")]
     public class CampaignFormsTests : IDisposable
     {
-        private static readonly FieldInfo ConfigSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
         private Campaign campaign;
         private MailingList first, second;
@@ -207,9 +206,9 @@ namespace VirtualMailer.Tests
             Invoke(editor, "frmCampaignEditor_Load");
             var html = Find<Controls.CampaignEmailEditor>(editor, "campaignEmailEditor");
             html.HtmlContent = html.HtmlContent.Replace("<p>", "<p><img src=\"file://" + photo + "\"> between ");
-            object runnerConfigSystem = ConfigSystem.GetValue(null);
+            object runnerConfigSystem = SettingsScreenTests.ConfigSystem.GetValue(null);
             Invoke(editor, "btnSave_Click");
-            ConfigSystem.SetValue(null, runnerConfigSystem);
+            SettingsScreenTests.ConfigSystem.SetValue(null, runnerConfigSystem);
 
             using (var db = new ZenvaNoMailerEntities())
             {

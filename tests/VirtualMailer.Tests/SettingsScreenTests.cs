@@ -19,7 +19,7 @@ namespace VirtualMailer.Tests
     {
         // FrmSettings' HttpUtility sets up Mono's System.Web, which swaps the process's configuration system for one
         // that reads the runner's config: it is put back (see StartupTests).
-        private static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+        internal static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
         private readonly object runnerConfigSystem = ConfigSystem.GetValue(null);
         // The forms are made in the test, not in the constructor: under Mono the first control made on a thread
         // installs a WindowsFormsSynchronizationContext there, and one left on xunit's thread by the constructor
