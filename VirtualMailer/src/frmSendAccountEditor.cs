@@ -321,7 +321,7 @@ namespace VirtualMailer
                 try
                 {
                     CheckDirtyState();
-                    if (EditAccount.IsDirty)
+                    if (EditAccount != null && EditAccount.IsDirty)
                     {
                         string message = "You have unsaved changes for account '" + EditAccount.AccountName + "'. Would you like to save before closing?";
                         DialogResult result = VirtualMailer.Helpers.MessageBoxHelper.Show(this, message, "Save Changes", MessageBoxButtons.YesNoCancel, Telerik.WinControls.RadMessageIcon.Question);

@@ -81,6 +81,18 @@ namespace VirtualMailer.Tests
             }
         }
 
+        // An account deleted while its editor is asked for (as from an open campaign editor): the editor opens empty,
+        // and its close box closes it.
+        [Fact]
+        public void AnEditorForAnAccountWithNoRowClosesFromItsCloseBox()
+        {
+            Helpers.MenuActions.LoadMailAccountEditor(999);
+            var editor = Open<frmSendAccountEditor>();
+            Assert.Null(editor.EditAccount);
+            editor.Close();
+            Assert.True(editor.IsDisposed);
+        }
+
         // The bounce mailbox dialog writes into the editor's account, which the editor's OK stores; OK stays off
         // while polling is on and a required field is empty, and choosing POP3 gives its port.
         [Fact]
