@@ -125,6 +125,18 @@ namespace VirtualMailer.Tests
             editor.Dispose();
         }
 
+        // A monthly recurrence on the last weekday, then the last weekend day, of every month, with no end date,
+        // as the recurrence editor stores it.
+        [Fact]
+        public void AMonthlyRecurrenceOnTheLastWeekdayOrWeekendDayIsDueOnThatDayAlone()
+        {
+            var monthly = new Campaign("Monthly", "") { RecurStartDate = new DateTime(2026, 11, 1), RecurValue = 4, Recur0 = 0, Recur1 = 9, Recur2 = 1 };
+            // December 2026 ends on Thursday the 31st; its last weekend day is Sunday the 27th.
+            Assert.Equal(new[] { 31 }, Enumerable.Range(26, 6).Where(day => monthly.RecursOnDate(new DateTime(2026, 12, day))));
+            monthly.Recur1 = 10;
+            Assert.Equal(new[] { 27 }, Enumerable.Range(26, 6).Where(day => monthly.RecursOnDate(new DateTime(2026, 12, day))));
+        }
+
         // The advanced settings are written onto the campaign, which Save stores; Basic refuses to drop the tagline.
         [Fact]
         public void AdvancedSettingsAreSavedWithTheCampaignButBasicKeepsTheTagline()

@@ -17,7 +17,7 @@ namespace VirtualMailer.Helpers
         /// <summary>
         /// Returns false when RecurStartDate is empty. Once it is set, the other recurrence fields
         /// must be set too, because reading .Value on an empty one throws here, outside the logged
-        /// check.
+        /// check; only RecurEnd may stay empty, as it does for a recurrence without an end date.
         /// </summary>
         internal static bool CheckForRecurrence(Campaign campaign, DateTime rcCheckDate)
         {
@@ -33,7 +33,7 @@ namespace VirtualMailer.Helpers
                 rcCheckDate = rcCheckDate,
                 rcRecurValue = campaign.RecurValue.Value,
                 rcRecurTimes = campaign.RecurTimes.Value,
-                rcRecurEnd = campaign.RecurEnd.Value,
+                rcRecurEnd = campaign.RecurEnd ?? DateTime.MaxValue,
                 rcRecur0 = campaign.Recur0.Value,
                 rcRecur1 = campaign.Recur1.Value,
                 rcRecur2 = campaign.Recur2.Value,
@@ -327,12 +327,12 @@ namespace VirtualMailer.Helpers
                                 matchSeq = recurs;
                             }
                         }
-                    }
 
-                    // Check Logic and Determine is event is occurring on the day
-                    if (RecurLogicCheck(recurringEvent.rcRecur0, recurs, matchSeq))
-                    {
-                        retVal = true;
+                        // Check Logic and Determine is event is occurring on the day
+                        if (RecurLogicCheck(recurringEvent.rcRecur0, recurs, matchSeq))
+                        {
+                            retVal = true;
+                        }
                     }
                     break;
                 // =====================================================================
@@ -353,12 +353,12 @@ namespace VirtualMailer.Helpers
                                 matchSeq = recurs;
                             }
                         }
-                    }
 
-                    // Check Logic and Determine is event is occurring on the day
-                    if (RecurLogicCheck(recurringEvent.rcRecur0, recurs, matchSeq))
-                    {
-                        retVal = true;
+                        // Check Logic and Determine is event is occurring on the day
+                        if (RecurLogicCheck(recurringEvent.rcRecur0, recurs, matchSeq))
+                        {
+                            retVal = true;
+                        }
                     }
                     break;
             }
