@@ -250,6 +250,7 @@ public class frmMainMailingLists : RadForm
 	private void btnFilter_ToggleStateChanged(object sender, StateChangedEventArgs args)
 	{
 		MailListGrid.ShowFilteringRow = btnFilter.ToggleState == ToggleState.On;
+		MailListGrid.EnableFiltering = btnFilter.ToggleState == ToggleState.On;
 	}
 
 	private void MailListGrid_FilterChanged(object sender, GridViewCollectionChangedEventArgs e)

@@ -92,5 +92,20 @@ namespace VirtualMailer.Tests
             using (var db = new ZenvaNoMailerEntities())
                 Assert.Empty(db.MailingLists);
         }
+
+        [Fact]
+        public void TheFilterRowButtonTurnsTheGridsFilteringOnAndOff()
+        {
+            using (var screen = ShowScreen())
+            {
+                var grid = Find<RadGridView>(screen, "MailListGrid");
+                var filter = Find<RadToggleButton>(screen, "btnFilter");
+                Assert.Equal((false, false), (grid.EnableFiltering, grid.ShowFilteringRow));
+                filter.ToggleState = Telerik.WinControls.Enumerations.ToggleState.On;
+                Assert.Equal((true, true), (grid.EnableFiltering, grid.ShowFilteringRow));
+                filter.ToggleState = Telerik.WinControls.Enumerations.ToggleState.Off;
+                Assert.Equal((false, false), (grid.EnableFiltering, grid.ShowFilteringRow));
+            }
+        }
     }
 }
