@@ -56,6 +56,9 @@ namespace VirtualMailer.Services
 			if (protocol == TrackingTransferProtocol.Sftp)
 			{
 				sftpClient = new SftpClient(account.FTPHost, GetPort(account), account.FTPUser, password);
+				// The first host key seen for this host and port is pinned; a different key later is
+				// refused before the password is sent.
+				sftpClient.HostKeyReceived += (_, e) => e.CanTrust = FtpsCertificateTrustStore.TrustSftpHostKey(ftpsHost, ftpsPort, e.FingerPrintSHA256);
 				return;
 			}
 
@@ -575,8 +578,47 @@ namespace VirtualMailer.Services
 		}
 
 		/// <summary>
-		/// A missing, blank or unreadable file gives an empty store, which trusts nothing. Entries
-		/// without a host or fingerprint are dropped.
+		/// Accepts the SFTP host key pinned for this host and port, or pins the key when none is.
+		/// A key that differs from the pinned one is refused.
+		/// </summary>
+		internal static bool TrustSftpHostKey(string host, int port, string fingerprintSha256)
+		{
+			var state = LoadState();
+			var normalizedHost = NormalizeHost(host);
+			var pinned = state.Entries.FirstOrDefault(entry =>
+				string.Equals(entry.Protocol, "SFTP", StringComparison.OrdinalIgnoreCase) &&
+				string.Equals(entry.Host, normalizedHost, StringComparison.OrdinalIgnoreCase) &&
+				entry.Port == port);
+
+			if (pinned != null)
+			{
+				return string.Equals(pinned.CertificateSha256, fingerprintSha256, StringComparison.Ordinal);
+			}
+
+			try
+			{
+				state.Entries.Add(new FtpsTrustedCertificateEntry
+				{
+					Protocol = "SFTP",
+					Host = normalizedHost,
+					Port = port,
+					CertificateSha256 = fingerprintSha256,
+					TrustedOnUtc = DateTime.UtcNow
+				});
+
+				SaveState(state);
+			}
+			catch (Exception ex)
+			{
+				Logging.ErrLogger(ex, "FtpsCertificateTrustStore: Failed to save trusted SFTP host key.");
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// A missing, blank or unreadable file gives an empty store, which trusts no certificate
+		/// and pins the next SFTP host key. Entries without a host or fingerprint are dropped.
 		/// </summary>
 		private static FtpsTrustedCertificateState LoadState()
 		{
